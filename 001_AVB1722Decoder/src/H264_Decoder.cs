@@ -84,7 +84,7 @@ partial class H264_Decoder: ErrorLog
 	{
 		try
 		{
-			uint _AVCodecParser,
+			void* _AVCodecParser,
 				_AVCodecContext;
 
 			// Null is accepted and ignored, so this may be called on a failed or already destroyed
@@ -93,17 +93,17 @@ partial class H264_Decoder: ErrorLog
 				return;
 
 			// free codec parser
-			_AVCodecParser = (uint)_Decoder->_AVCodecParser;
+			_AVCodecParser = _Decoder->_AVCodecParser;
 			// Each pointer is set to null after it is freed, so a second destroy call skips it.
-			if(_AVCodecParser != 0)
+			if(_AVCodecParser != null)
 			{
 				Module1.av_parser_close(_AVCodecParser);
 				_Decoder->_AVCodecParser = null;
 			}
 
 			// last : free codec context
-			_AVCodecContext = (uint)_Decoder->_AVCodecContext;
-			if(_AVCodecContext != 0)
+			_AVCodecContext = _Decoder->_AVCodecContext;
+			if(_AVCodecContext != null)
 			{
 				Module1.avcodec_close(_AVCodecContext);
 				Module1.av_free(_Decoder->_AVCodecContext);

@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using AVB1722_Decoder;
 
 partial class H264_PacketParser : WinPcap_Controller
 {
@@ -18,15 +19,22 @@ partial class H264_PacketParser : WinPcap_Controller
 		/// </summary>
 		public int _Delay;
 
+		public unsafe ParsedPacketQueue()
+		{
+			_Packet = (AVPacket*)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(AVPacket));
+			_Packet->_Data = null;
+			_Packet->_Size = 0;
+		}
+
 		/// <summary>
 		/// clear
 		/// </summary>
 		public unsafe void Clear()
 		{
-			// Frees the packet data but leaves the pointer as it is; only the size is zeroed to
-			// mark the slot empty.
-			Module1.delete((int)_Packet->_Data);
+			// Frees the packet data and empties the slot, so a second Clear frees nothing.
+			Module1.delete(_Packet->_Data);
 
+			_Packet->_Data = null;
 			_Packet->_Size = 0;
 		}
 	}

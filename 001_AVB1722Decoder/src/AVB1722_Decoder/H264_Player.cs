@@ -102,6 +102,7 @@ namespace AVB1722_Decoder
                     // SDL is shut down and listeners are told only when a window was actually
                     // created.
                     Module1.SDL_Quit();
+                    _IsWindowInitialized = false;
                     // Copied to a local so that an unsubscribe between the null check and the call
                     // cannot make the call fail.
                     WindowClosed handler = H264_Player._WindowClosed;
@@ -118,7 +119,7 @@ namespace AVB1722_Decoder
                 if (_IsAllocated)
                 {
                     // FREE ALL ALLOCATIONS AS THE THREADS, EVENT HANDLERS AND OTHER HAVE BEEN TERMINATED
-                    Module1.av_free(_ViewContext->screen);
+                    Module1.av_free(_ViewContext);
                     // The flag is static and shared by every player, and clearing it keeps a
                     // second teardown from freeing the surface again.
                     _IsAllocated = false;

@@ -88,6 +88,7 @@ namespace AVB1722_Decoder {
                     _StartStop = false;
                     closeExcelFile();
                     status = Module1.fclose(_StreamFile);
+                    _StreamFile = null;
                     if (status == 0) return true;
                     else return false;
                 }

@@ -28,7 +28,7 @@ namespace AVB1722_Decoder {
         private bool _StartStop;
         private int _DeviceCount;
         private Device _IDevList;
-        private Device _LocalDevice;
+        protected Device _LocalDevice;
 
         public static int _PacketWriteIndex = 0;
         public static long _WPacketCount = 0;

@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 
-using WinPcap_Controller;
+using AVB1722_Decoder;
 
 
 namespace ICAM2_Decoder
@@ -201,7 +201,7 @@ namespace ICAM2_Decoder
                     _DeviceNPCap._DumpFile   = ((ICAM2_Decoder.Device)_Device)._DumpFile;
 
                     _H264_PacketsParser = new H264_PacketParser(_DeviceNPCap, _Decoder);
-                    _H264_Player        = new H264_Player(_Decoder, 0, _H264_PacketsParser);
+                    _H264_Player        = new H264_Player(_Decoder, null, _H264_PacketsParser);
 
                     // The saved-stream path is applied only here, when the player is built, so
                     // saveICAM2Stream must run before startICAM2. The flag is static, shared by

@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using AVB1722_Decoder;
+using ICAM2_Decoder;
+using Xunit;
+
+[Collection("SDL")]
+public class DecoderTests
+{
+    static unsafe (int width, int height) LastPicture(ICAM2 icam)
+    {
+        // Mono's reflection cannot read a pointer field; a dynamic method loads it
+        var read = new System.Reflection.Emit.DynamicMethod("decoder", typeof(IntPtr), new[] { typeof(ICAM2) }, typeof(ICAM2), true);
+        var il = read.GetILGenerator();
+        il.Emit(System.Reflection.Emit.OpCodes.Ldarg_0);
+        il.Emit(System.Reflection.Emit.OpCodes.Ldfld, typeof(ICAM2).GetField("_Decoder", BindingFlags.NonPublic | BindingFlags.Instance));
+        il.Emit(System.Reflection.Emit.OpCodes.Ret);
+        var decoder = (DecoderH264*)(IntPtr)read.Invoke(null, new object[] { icam });
+        int width, height;
+        lock (Module1._SDLLock)
+            av_opt_get_image_size(decoder->_AVCodecContext, "video_size", 0, &width, &height);
+        return (width, height);
+    }
+
+    [DllImport("libavutil.so.57")] static extern unsafe int av_opt_get_image_size(void* obj, string name, int flags, int* width, int* height);
+
+    [Fact]
+    public void FileStreamIsDecodedAtItsSizeAndEscClosesTheWindow()
+    {
+        string capture = AvtpCapture.WritePcap(AvtpCapture.StreamFrames());
+        int closed = 0;
+        ICAM2.WindowClosed onClosed = () => closed++;
+        ICAM2._WindowClosed += onClosed;
+        var icam = new ICAM2();
+        try
+        {
+            icam.startICAM2(new ICAM2_Decoder.Device { _FileName = capture });
+            Assert.True(AvtpCapture.WaitFor(() => H264_PacketParser._RParsedCount == 5));
+            Assert.Equal(5, H264_PacketParser._WParsedCount);
+            Assert.Equal((64, 48), LastPicture(icam));
+
+            AvtpCapture.PressKey(27);
+            Assert.True(AvtpCapture.WaitFor(() => closed == 1));
+        }
+        finally
+        {
+            icam.stopICAM2();
+            ICAM2._WindowClosed -= onClosed;
+        }
+        Assert.Equal(1, closed);
+    }
+
+    [Fact]
+    public unsafe void LiveStreamOnLoopbackIsShownAndDumped()
+    {
+        string dump = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pcap");
+        IntPtr lo = Marshal.StringToHGlobalAnsi("lo");
+        var icam = new ICAM2();
+        try
+        {
+            icam.startICAM2(new ICAM2_Decoder.Device { _DeviceName = (sbyte*)lo, _FileName = dump, _DumpFile = true });
+            System.Threading.Thread.Sleep(1500);
+            AvtpCapture.SendOnLoopback(AvtpCapture.StreamFrames());
+            Assert.True(AvtpCapture.WaitFor(() => H264_PacketParser._WParsedCount >= 5));
+            Assert.True(AvtpCapture.WaitFor(() => H264_PacketParser._RParsedCount == H264_PacketParser._WParsedCount - 1));
+            Assert.Equal((64, 48), LastPicture(icam));
+        }
+        finally
+        {
+            icam.stopICAM2();
+        }
+        Assert.True(AvtpCapture.WaitFor(() => File.Exists(dump) && AvtpCapture.ReadPcap(dump).Count(f => f.Length > 17 && f[16] == 0x88 && f[17] == 0xB5 || f[12] == 0x88 && f[13] == 0xB5) >= AvtpCapture.StreamFrames().Count));
+    }
+}
+
+[CollectionDefinition("SDL", DisableParallelization = true)]
+public class SdlCollection { }

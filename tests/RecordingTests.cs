@@ -1,0 +1,154 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using AVB1722_Decoder;
+using ICAM2_Decoder;
+using Xunit;
+
+[Collection("SDL")]
+public class RecordingTests
+{
+    static string TempFile(string ending) => Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ending);
+
+    /// <summary>Records the test stream through ICAM2 and closes the window with Esc.</summary>
+    static string Record()
+    {
+        string stream = TempFile(".huv");
+        int closed = 0;
+        ICAM2.WindowClosed onClosed = () => closed++;
+        ICAM2._WindowClosed += onClosed;
+        var icam = new ICAM2();
+        try
+        {
+            icam.saveICAM2Stream(stream);
+            icam.startICAM2(new ICAM2_Decoder.Device { _FileName = AvtpCapture.WritePcap(AvtpCapture.StreamFrames()) });
+            Assert.True(AvtpCapture.WaitFor(() => H264_PacketParser._RParsedCount == 5));
+            lock (Module1._SDLLock) { }
+            AvtpCapture.PressKey(27);
+            Assert.True(AvtpCapture.WaitFor(() => closed > 0));
+        }
+        finally
+        {
+            icam.stopICAM2();
+            ICAM2._WindowClosed -= onClosed;
+        }
+        return stream;
+    }
+
+    [Fact]
+    public void RecordedPicturesReadBackWithSizeColourAndDuration()
+    {
+        string stream = Record();
+        Assert.Equal(2 + 5, File.ReadAllLines(stream + ".xls").Length);
+
+        var icam = new ICAM2();
+        icam.readICAM2OfflineStream(stream);
+        Assert.Equal(5, icam.getImageCount());
+        var durations = new short[5];
+        for (int i = 0; i < 5; i++)
+        {
+            using (var image = (Bitmap)icam.getOfflineImage(i, ref durations[i]))
+            {
+                Assert.Equal(new Size(64, 48), image.Size);
+                if (i == 0)
+                {
+                    // the first picture is magenta there (FFmpeg's own decode: 254, 0, 255)
+                    Color c = image.GetPixel(20, 10);
+                    Assert.True(c.R > 230 && c.G < 25 && c.B > 230, c.ToString());
+                }
+            }
+        }
+        Assert.Equal(new short[] { 0, 40, 40, 40, 40 }, durations);
+    }
+
+    [Fact]
+    public void ReplayWindowOpensAndItsCloseIsReported()
+    {
+        string stream = Record();
+        int closed = 0;
+        ICAM2.OfflinePlayerWindowClosed onClosed = () => closed++;
+        ICAM2._OfflinePlayerWindowClosed += onClosed;
+        try
+        {
+            var icam = new ICAM2();
+            icam.startOfflinePlayer(stream);
+            Assert.True(AvtpCapture.WaitFor(() => !HUVPlayer._Closed));
+            System.Threading.Thread.Sleep(300);
+            AvtpCapture.PressKey('q');
+            Assert.True(AvtpCapture.WaitFor(() => closed == 1));
+            Assert.True(HUVPlayer._Closed);
+        }
+        finally
+        {
+            ICAM2._OfflinePlayerWindowClosed -= onClosed;
+        }
+    }
+
+    [Fact]
+    public void ErrorsReachTheLogFileWithTheirStamp()
+    {
+        string missing = TempFile(".pcap");
+        string log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ICAM2_Log.txt");
+        var icam = new ICAM2();
+        icam.startICAM2(new ICAM2_Decoder.Device { _FileName = missing });
+        try
+        {
+            Assert.True(AvtpCapture.WaitFor(() => File.Exists(log) && File.ReadAllText(log).Contains(missing)));
+            Assert.Matches(@"\[ [^\]]+ \] Error: cannot open " + missing, File.ReadAllText(log));
+        }
+        finally
+        {
+            icam.stopICAM2();
+        }
+    }
+
+    /// <summary>Records solid grey pictures straight through OfflineStream.</summary>
+    static unsafe string RecordDirect(params ulong[] durations)
+    {
+        string stream = TempFile(".huv");
+        var recording = new OfflineStream(stream);
+        IntPtr pixels = Marshal.AllocHGlobal(8 * 4 * 3);
+        Marshal.Copy(Enumerable.Repeat((byte)0x80, 8 * 4 * 3).ToArray(), 0, pixels, 8 * 4 * 3);
+        var picture = new AVPicture { _Data = (byte*)pixels, _LineSize = 8 * 3 };
+        foreach (ulong duration in durations)
+            recording.savePicture(&picture, 8, 4, duration);
+        Assert.True(recording.closeStreamFile());
+        Marshal.FreeHGlobal(pixels);
+        return stream;
+    }
+
+    [Fact]
+    public void IndexRules()
+    {
+        // a duration above 10000 is stored as 1000
+        var reader = new OfflineStream(RecordDirect(20000, 10000));
+        reader.readOfflineStream();
+        short first = 0, second = 0;
+        Assert.NotNull(reader.getImage(0, ref first));
+        Assert.NotNull(reader.getImage(1, ref second));
+        Assert.Equal(1000, first);
+        Assert.Equal(10000, second);
+
+        // a malformed row drops the whole list, but the rows before it stay counted
+        string stream = RecordDirect(40, 40);
+        File.AppendAllText(stream + ".xls", "00000003\tbroken\r\n", System.Text.Encoding.Unicode);
+        var broken = new OfflineStream(stream);
+        broken.readOfflineStream();
+        short duration = 0;
+        Assert.Equal(2, broken.getImagesNumber());
+        Assert.Null(broken.getImage(0, ref duration));
+
+        // the index is read again while the count is zero
+        string later = TempFile(".huv");
+        var waiting = new OfflineStream(later);
+        Assert.Equal(0, waiting.getImagesNumber());
+        File.Copy(RecordDirect(40), later);
+        File.Copy(RecordDirect(40) + ".xls", later + ".xls");
+        Assert.Equal(1, waiting.getImagesNumber());
+
+        // closing with nothing open succeeds
+        Assert.True(new OfflineStream(TempFile(".huv")).closeStreamFile());
+    }
+}

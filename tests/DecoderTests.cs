@@ -1,3 +1,4 @@
+extern alias decoder;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,7 +22,7 @@ public class DecoderTests
         il.Emit(System.Reflection.Emit.OpCodes.Ret);
         var decoder = (DecoderH264*)(IntPtr)read.Invoke(null, new object[] { icam });
         int width, height;
-        lock (Module1._SDLLock)
+        lock (decoder::Module1._SDLLock)
             av_opt_get_image_size(decoder->_AVCodecContext, "video_size", 0, &width, &height);
         return (width, height);
     }

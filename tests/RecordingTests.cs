@@ -1,3 +1,4 @@
+extern alias decoder;
 using System;
 using System.Drawing;
 using System.IO;
@@ -25,7 +26,7 @@ public class RecordingTests
             icam.saveICAM2Stream(stream);
             icam.startICAM2(new ICAM2_Decoder.Device { _FileName = AvtpCapture.WritePcap(AvtpCapture.StreamFrames()) });
             Assert.True(AvtpCapture.WaitFor(() => H264_PacketParser._RParsedCount == 5));
-            lock (Module1._SDLLock) { }
+            lock (decoder::Module1._SDLLock) { }
             AvtpCapture.PressKey(27);
             Assert.True(AvtpCapture.WaitFor(() => closed > 0));
         }

@@ -1,4 +1,3 @@
-using std;
 using System;
 
 /// <summary>
@@ -13,6 +12,15 @@ public unsafe class Convertion
     public static _CF_IndexerSettings* CurrentIndexerSettings;
 
     public static string TempPath = "";
+
+    /// <summary>
+    /// The text as a null-terminated ANSI string in unmanaged memory that the caller keeps; null
+    /// gives null.
+    /// </summary>
+    public static sbyte* StringToChar(string text)
+    {
+        return text == null ? null : (sbyte*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(text);
+    }
 
     /// <summary>
     /// Reads only row 0, so an empty table throws. Column order is fixed and not sequential per

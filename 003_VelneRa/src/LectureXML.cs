@@ -1299,4 +1299,65 @@ public class LectureXML
             node2 = null;
         }
 
-    }
+    
+        /// <summary>
+        /// The values of the first active Config element of ConfigFile in a new settings block that
+        /// the caller keeps. A value that is missing or unreadable stays 0; the RST_* fields take
+        /// 1 or 0, written as a number or as True/False.
+        /// </summary>
+        public static unsafe _CF_Config_fram_SETTINGS* Get_ConfigFrame(string ConfigFile)
+        {
+            _CF_Config_fram_SETTINGS* ConfigSetting = (_CF_Config_fram_SETTINGS*)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(_CF_Config_fram_SETTINGS));
+            *ConfigSetting = new _CF_Config_fram_SETTINGS();
+            try
+            {
+                System.Xml.XmlDocument document = new System.Xml.XmlDocument();
+                document.Load(ConfigFile);
+                foreach (System.Xml.XmlNode config in document.DocumentElement.GetElementsByTagName("Config"))
+                {
+                    if (!(config.Attributes.Count > 0 && config.Attributes.Item(0).Value.Equals("True")))
+                        continue;
+                    foreach (System.Xml.XmlNode node in config.ChildNodes)
+                    {
+                        string text = node.InnerText.Trim();
+                        long value;
+                        bool flag;
+                        if (!long.TryParse(text, out value))
+                            value = bool.TryParse(text, out flag) && flag ? 1 : 0;
+                        switch (node.LocalName)
+                        {
+                            case "SYNC_FRAME_CYCLES": ConfigSetting->SYNC_FRAME_CYCLES = (int)value; break;
+                            case "RST_SYS": ConfigSetting->RST_SYS = (byte)(value != 0 ? 1 : 0); break;
+                            case "RST_STAT": ConfigSetting->RST_STAT = (byte)(value != 0 ? 1 : 0); break;
+                            case "RST_SALSA": ConfigSetting->RST_SALSA = (byte)(value != 0 ? 1 : 0); break;
+                            case "WIDTH": ConfigSetting->WIDTH = (int)value; break;
+                            case "HEIGHT": ConfigSetting->HEIGHT = (int)value; break;
+                            case "CLK_SRC": ConfigSetting->CLK_SRC = (int)value; break;
+                            case "CLK_M": ConfigSetting->CLK_M = (int)value; break;
+                            case "CLK_D": ConfigSetting->CLK_D = (int)value; break;
+                            case "H_FP": ConfigSetting->H_FP = (uint)value; break;
+                            case "H_PW": ConfigSetting->H_PW = (uint)value; break;
+                            case "H_BP": ConfigSetting->H_BP = (uint)value; break;
+                            case "V_FP": ConfigSetting->V_FP = (uint)value; break;
+                            case "V_PW": ConfigSetting->V_PW = (uint)value; break;
+                            case "V_BP": ConfigSetting->V_BP = (uint)value; break;
+                            case "USER0": ConfigSetting->USER0 = (uint)value; break;
+                            case "USER1": ConfigSetting->USER1 = (uint)value; break;
+                        }
+                    }
+                    break;
+                }
+            }
+            catch (System.Exception exception)
+            {
+                LogMessage.Log(exception.Message.ToString());
+            }
+            return ConfigSetting;
+        }
+
+        /// <summary>The same from ConfigFrame.xml in the settings folder.</summary>
+        public static unsafe _CF_Config_fram_SETTINGS* Get_ConfigFrame()
+        {
+            return Get_ConfigFrame(Module1.Get_settingsFile() + "\\ConfigFrame.xml");
+        }
+}

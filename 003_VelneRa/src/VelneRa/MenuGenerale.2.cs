@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
-using DevExpress.XtraCharts;
 using DevExpress.XtraEditors;
 using DevExpress.Utils;
 using DevExpress.XtraLayout;
@@ -12,13 +11,7 @@ using IXVIVAN_Ethernet_Video;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
-using DevExpress.XtraTreeList.ViewInfo;
-using DevExpress.XtraGrid;
-using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Export;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraRichEdit;
 using DevExpress.XtraBars;
 using DevExpress.LookAndFeel;
 using System.Threading;
@@ -49,11 +42,11 @@ namespace VelneRa
         unsafe
         {
           // Close INject Log
-          if (Module1.DumpF != null) { Module1.pcap_dump_close(Module1.DumpF); };
+          if (DumpF != null) { Module1.pcap_dump_close(DumpF); };
           // Stops the stream before the flag is cleared and the object is disposed; the
           // half-second sleep gives the worker time to see the stop before Dispose runs.
           _ICAM2.stopICAM2();
-          Module1.startICAM2 = false;
+          startICAM2 = false;
           Thread.Sleep(500);
           if (_ICAM2!=null) _ICAM2.Dispose();
           // MdiChildren returns a snapshot array, so disposing a child inside the loop does not
@@ -230,8 +223,21 @@ namespace VelneRa
 
       }
     }
+    /// <summary>
+    /// Writes the recent file names, one a line, in the order that InitMostRecentFiles reads back.
+    /// </summary>
     private void SaveMostRecentFiles(BarListItem list)
     {
+      try
+      {
+        List<string> names = new List<string>();
+        foreach (TreeListNode node in treeListFileVideo.Nodes) names.Add(node.GetValue(1).ToString());
+        File.WriteAllLines(Application.StartupPath + mrfFileName, names);
+      }
+      catch (Exception ex)
+      {
+        LogMessage.Log(ex.Message.ToString());
+      }
     }
 
     /// <summary>
@@ -496,6 +502,8 @@ namespace VelneRa
           FormAnalyse.simpleButtonRefreshMACs.Enabled = true;
           FormAnalyse.buttonEditPcapFileR.Enabled = false;
           barEditItemSourceVideo.EditValue = openFileDialog1.FileName.ToString();
+          AddToMostRecentFiles(openFileDialog1.FileName, null);
+          SaveMostRecentFiles(null);
           timer1.Start();
         }
       }

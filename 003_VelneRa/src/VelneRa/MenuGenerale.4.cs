@@ -5,11 +5,6 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using CFisheye;
 using MJPEG.Forms;
-using MJPEG.Classes;
-using IXVIVAN.Rheingold.CoreFramework;
-using IXVIVAN.Rheingold.CoreFramework.FaultLogging;
-using IXVIVAN.Rheingold.CoreFramework.Lib;
-using IXVIVAN.Rheingold.CoreFramework.Environment;
 
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
@@ -17,12 +12,8 @@ using System.Management;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
-using DevExpress.XtraVerticalGrid;
 using DevExpress.XtraBars.Ribbon;
-using DevExpress.Skins;
 using DevExpress.LookAndFeel;
-using NP;
-using NP.Utilities;
 using System.Threading;
 using IXVIVAN_Ethernet_Video;
 
@@ -252,6 +243,8 @@ namespace VelneRa
                             {
                                 e.Value = openFileDialog1.FileName.ToString();
                                 barEditItemSourceVideo.EditValue = openFileDialog1.FileName.ToString();
+                                AddToMostRecentFiles(openFileDialog1.FileName, null);
+                                SaveMostRecentFiles(null);
                                 File_extension = barEditItemSourceVideo.EditValue.ToString();
                                 // The last four characters decide the mode, for example "run1.huv"
                                 // gives ".huv", which disables Start. Any other extension enables

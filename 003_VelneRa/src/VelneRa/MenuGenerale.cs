@@ -1,36 +1,21 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using DevExpress.Data;
 using DevExpress.LookAndFeel;
-using DevExpress.Utils.Menu;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
 using System.Data;
-using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraTabbedMdi;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
-using DevExpress.XtraTreeList.Nodes.Operations;
-using DevExpress.XtraVerticalGrid.Rows;
 using DevExpress.Utils;
 using DevExpress.XtraLayout;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraEditors.ViewInfo;
-using DevExpress.XtraEditors.DXErrorProvider;
-using DevExpress.XtraLayout.Customization;
-using DevExpress.XtraLayout.Customization.Forms;
-using VelneRa.Properties;
-using VelneRa.IIView;
 
 using System.Threading;
 
-using MJPEG.Filters;
 using MJPEG.Forms;
 
 using LicenseProject;

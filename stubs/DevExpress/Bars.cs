@@ -332,9 +332,15 @@ namespace DevExpress.XtraBars.Ribbon
             _ApplicationButton.Click += (s, e) =>
             {
                 int now = Environment.TickCount;
-                if (now - _LastClick < SystemInformation.DoubleClickTime) ApplicationButtonDoubleClick?.Invoke(this, EventArgs.Empty);
-                else ApplicationButtonDropDownControl?._Menu.Show(_ApplicationButton, new Point(0, _ApplicationButton.Height));
+                if (now - _LastClick < SystemInformation.DoubleClickTime)
+                {
+                    _LastClick = 0;
+                    ApplicationButtonDropDownControl?.HidePopup();
+                    ApplicationButtonDoubleClick?.Invoke(this, EventArgs.Empty);
+                    return;
+                }
                 _LastClick = now;
+                ApplicationButtonDropDownControl?._Menu.Show(_ApplicationButton, new Point(0, _ApplicationButton.Height));
             };
         }
 

@@ -415,6 +415,8 @@ namespace VelneRa
 
         private void barButtonItemCameras_ItemClick(object sender, ItemClickEventArgs e)
         {
+            using (Config_frame_Settings_Form form = new Config_frame_Settings_Form())
+                form.ShowDialog(this);
         }
 
         private void barButtonItemRPC_ItemClick(object sender, ItemClickEventArgs e)

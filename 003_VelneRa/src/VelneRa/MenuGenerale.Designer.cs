@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
@@ -252,12 +253,12 @@ namespace VelneRa
 
             // look: skins, the paint-style menu, the ribbon style
             rgbiSkins = new RibbonGalleryBarItem { Caption = "Skins" };
-            var paintStyle = new BarSubItem { Caption = "Paint style" };
+            barSubItemPaintStyle = new BarSubItem { Caption = "Paint style" };
             foreach (string skin in DevExpress.XtraBars.Helpers.SkinHelper.SkinNames)
             {
                 BarButtonItem skinItem = Button(skin, OnPaintStyleClick);
                 skinItem.Tag = skin;
-                paintStyle.AddItem(skinItem);
+                barSubItemPaintStyle.AddItem(skinItem);
             }
             riicStyle = new RepositoryItemComboBox();
             biStyle = EditItem("Ribbon style", riicStyle, null);
@@ -292,7 +293,7 @@ namespace VelneRa
             ribbonPageGroup17 = Group(ribbonPage2, "Files", barButtonItem36, barButtonItem10);
             ribbonPageGroup1 = Group(ribbonPage2, "Injection", barEditItem3, barEditItem4, barButtonItemReplay, barButtonItem_ADTFplayer, barButtonItemRPC);
             ribbonPage3 = new RibbonPage("View");
-            ribbonPageGroup6 = Group(ribbonPage3, "Look", rgbiSkins, paintStyle, biStyle);
+            ribbonPageGroup6 = Group(ribbonPage3, "Look", rgbiSkins, barSubItemPaintStyle, biStyle);
             ribbonPageGroup14 = Group(ribbonPage3, "Windows", barButtonItemSVertical, barButtonItemHorizental, barButtonItemCascade, barButtonItem7, barButtonItem16, _Close, barMdiChildrenListItem1);
             ribbonPageGroup21 = Group(ribbonPage3, "Help", WebSite, About, barButtonItem6);
             ribbonControl1.AddPage(ribbonPage1);
@@ -340,6 +341,8 @@ namespace VelneRa
             MdiChildActivate += (sender, e) => MajButtons();
 
             IsMdiContainer = true;
+            foreach (MdiClient client in Controls.OfType<MdiClient>())
+                client.ControlRemoved += (sender, e) => BeginInvoke((Action)MajButtons);
             Ribbon = ribbonControl1;
             Controls.Add(ribbonControl1);
             ClientSize = new Size(1100, 720);
@@ -347,5 +350,6 @@ namespace VelneRa
         }
 
         private RepositoryItemComboBox riicFormat;
+        private BarSubItem barSubItemPaintStyle;
     }
 }

@@ -209,7 +209,7 @@ namespace DevExpress.XtraBars
             var list = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 150 };
             list.DropDown += (s, e) => { list.Items.Clear(); list.Items.AddRange(Gallery.Items.ToArray()); };
             list.Items.AddRange(Gallery.Items.ToArray());
-            list.SelectionChangeCommitted += (s, e) => Gallery.RaiseItemClick(this, (GalleryItem)list.SelectedItem);
+            list.SelectedIndexChanged += (s, e) => { if (list.SelectedItem != null) Gallery.RaiseItemClick(this, (GalleryItem)list.SelectedItem); };
             return list;
         }
         protected override void ShowCaption(Control link) { }

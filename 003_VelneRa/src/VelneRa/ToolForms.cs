@@ -17,15 +17,18 @@ namespace VelneRa
         public FormAbout()
         {
             Text = "About";
-            ClientSize = new Size(300, 90);
+            ClientSize = new Size(300, 110);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
+            var ok = new SimpleButton { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
             Controls.Add(new Label
             {
                 Dock = DockStyle.Fill,
                 TextAlign = ContentAlignment.MiddleCenter,
                 Text = "Video Analyzer\nVersion " + typeof(FormAbout).Assembly.GetName().Version,
             });
+            Controls.Add(ok);
+            AcceptButton = ok;
         }
     }
 

@@ -11,7 +11,7 @@ using System.Threading;
 /// </summary>
 static class AvtpCapture
 {
-    public static readonly string Pictures = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../data/pictures.h264");
+    public static readonly string Pictures = Path.Combine(Path.GetDirectoryName(typeof(Ui).Assembly.Location), "../../../data/pictures.h264");
 
     public static List<byte[]> SplitNals(byte[] stream)
     {

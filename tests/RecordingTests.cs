@@ -92,11 +92,14 @@ public class RecordingTests
     {
         string missing = TempFile(".pcap");
         string log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ICAM2_Log.txt");
+        long before = File.Exists(log) ? new FileInfo(log).Length : 0;
         var icam = new ICAM2();
         icam.startICAM2(new ICAM2_Decoder.Device { _FileName = missing });
         try
         {
-            Assert.True(AvtpCapture.WaitFor(() => File.Exists(log) && File.ReadAllText(log).Contains(missing)));
+            // the log is written without sharing, so it is only read once the line is there
+            Assert.True(AvtpCapture.WaitFor(() => File.Exists(log) && new FileInfo(log).Length > before));
+            System.Threading.Thread.Sleep(200);
             Assert.Matches(@"\[ [^\]]+ \] Error: cannot open " + missing, File.ReadAllText(log));
         }
         finally

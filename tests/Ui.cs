@@ -54,7 +54,10 @@ static class Ui
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && seen.Add(f)).ToList())
             {
-                texts.Add(string.Join(" ", Controls(form).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t))));
+                // a message box paints its text, which it keeps in a field of its own
+                var fields = form.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly)
+                    .Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(form));
+                texts.Add(string.Join(" ", Controls(form).Select(c => c.Text).Concat(fields).Where(t => !string.IsNullOrEmpty(t))));
                 if (answer != null) answer(form);
                 else form.Close();
             }
@@ -81,12 +84,12 @@ static class Ui
         owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(owner, arguments);
 
     /// <summary>Where the program beside the tests keeps its settings.</summary>
-    public static string SettingsFolder => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings");
+    public static string SettingsFolder => Path.Combine(Path.GetDirectoryName(typeof(Ui).Assembly.Location), "Settings");
 
     /// <summary>The settings files as the program ships them.</summary>
     public static void ResetSettings()
     {
-        string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../003_VelneRa/Settings");
+        string shipped = Path.Combine(Path.GetDirectoryName(typeof(Ui).Assembly.Location), "../../../../003_VelneRa/Settings");
         foreach (string file in Directory.GetFiles(shipped))
             File.Copy(file, Path.Combine(Ui.SettingsFolder, Path.GetFileName(file)), true);
     }

@@ -115,15 +115,15 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>
-    /// A read-only text with a drop-down button that shows the PopupContainerControl; closing it
-    /// asks QueryResultValue for the new value.
+    /// A read-only text with a drop-down button that shows the PopupContainerControl in a small
+    /// borderless window; closing it asks QueryResultValue for the new value.
     /// </summary>
     public class PopupContainerEdit : UserControl
     {
         private readonly TextBox _Text = new TextBox { ReadOnly = true, Dock = DockStyle.Fill };
         private readonly Button _Button = new Button { Text = "▼", Dock = DockStyle.Right, Width = 22 };
         private readonly RepositoryItemPopupContainerEdit _Properties;
-        private ToolStripDropDown _DropDown;
+        private Form _DropDown;
         private object _EditValue;
 
         public PopupContainerEdit(RepositoryItemPopupContainerEdit properties)
@@ -158,21 +158,26 @@ namespace DevExpress.XtraEditors
             PopupContainerControl popup = _Properties.PopupControl;
             if (popup == null || _DropDown != null) return;
             popup.OwnerEdit = this;
+            _DropDown = new Form
+            {
+                FormBorderStyle = FormBorderStyle.None, ShowInTaskbar = false, StartPosition = FormStartPosition.Manual,
+                Location = PointToScreen(new Point(0, Height)), ClientSize = new Size(Math.Max(popup.Width, 200), Math.Max(popup.Height, 120)),
+            };
+            popup.Dock = DockStyle.Fill;
             popup.Visible = true;
-            _DropDown = new ToolStripDropDown { AutoSize = false, Size = new Size(Math.Max(popup.Width, 200) + 4, Math.Max(popup.Height, 120) + 4) };
-            _DropDown.Items.Add(new ToolStripControlHost(popup) { AutoSize = false, Size = new Size(Math.Max(popup.Width, 200), Math.Max(popup.Height, 120)) });
-            _DropDown.Closed += (s, e) => { if (_DropDown != null) ClosePopup(); };
-            _DropDown.Show(this, new Point(0, Height));
+            _DropDown.Controls.Add(popup);
+            _DropDown.Deactivate += (s, e) => { if (_DropDown != null) ClosePopup(); };
+            _DropDown.Show(FindForm());
         }
 
         public void ClosePopup()
         {
-            ToolStripDropDown dropDown = _DropDown;
+            Form dropDown = _DropDown;
             _DropDown = null;
             if (dropDown != null)
             {
+                dropDown.Controls.Clear();
                 dropDown.Close();
-                dropDown.Items.Clear();
             }
             var args = new QueryResultValueEventArgs(EditValue);
             _Properties.RaiseQueryResultValue(this, args);

@@ -24,7 +24,7 @@ public class MjpegTests
     }
 
     /// <summary>Picks a node of the source popup's tree as a user does: click, double click, popup closes.</summary>
-    static void Pick(MenuGenerale menu, string tree, Func<TreeList, DevExpress.XtraTreeList.Nodes.TreeListNode> node)
+    internal static void Pick(MenuGenerale menu, string tree, Func<TreeList, DevExpress.XtraTreeList.Nodes.TreeListNode> node)
     {
         var popup = Ui.Field<PopupContainerControl>(menu, "popupContainerControlVideo");
         var list = Ui.Field<TreeList>(menu, tree);
@@ -37,12 +37,12 @@ public class MjpegTests
         });
     }
 
-    static void Check(MenuGenerale menu, string item) =>
+    internal static void Check(MenuGenerale menu, string item) =>
         Ui.Run(() => Ui.Call(Ui.Field<System.Collections.Generic.List<Control>>(Ui.Field<BarItem>(menu, item), "_Links")[0].Controls[1], "OnClick", EventArgs.Empty));
 
     static int Count(FormMainCF form, string counter) => Ui.Field<int>(form, counter);
 
-    static string Newest(string pattern) =>
+    internal static string Newest(string pattern) =>
         new DirectoryInfo(FormMainCF.CaptureFolder).GetFiles(pattern).OrderBy(f => f.LastWriteTimeUtc).Last().FullName;
 
     [Fact]

@@ -14,7 +14,7 @@ public class RecordingTests
     static string TempFile(string ending) => Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ending);
 
     /// <summary>Records the test stream through ICAM2 and closes the window with Esc.</summary>
-    static string Record()
+    internal static string Record()
     {
         string stream = TempFile(".huv");
         int closed = 0;

@@ -167,6 +167,7 @@ namespace VelneRa
                        {
                            barButtonItem32.Caption = "Start";
                         barButtonItem32.ImageIndex = 59;
+                        form.Close();
                        }
                        else
                        {

@@ -234,7 +234,7 @@ namespace MJPEG.Forms
             if (IsHandleCreated)
                 BeginInvoke((Action)(() =>
                 {
-                    if (DisplayVideo && image != null)
+                    if (DisplayVideo && image != null && _Running)
                     {
                         Image old = pictureBox.Image;
                         pictureBox.Image = image;

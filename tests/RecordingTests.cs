@@ -88,7 +88,7 @@ public class RecordingTests
     }
 
     [Fact]
-    public void ErrorsReachTheLogFileWithTheirStamp()
+    public void ErrorsReachTheLogFileWithTheirStampAndNothingIsLeftRunning()
     {
         string missing = TempFile(".pcap");
         string log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ICAM2_Log.txt");
@@ -101,6 +101,28 @@ public class RecordingTests
             Assert.True(AvtpCapture.WaitFor(() => File.Exists(log) && new FileInfo(log).Length > before));
             System.Threading.Thread.Sleep(200);
             Assert.Matches(@"\[ [^\]]+ \] Error: cannot open " + missing, File.ReadAllText(log));
+        }
+        finally
+        {
+            icam.stopICAM2();
+        }
+
+        // a capture with no stream: the error is logged, the parser and the player stop by themselves
+        string noStream = AvtpCapture.WritePcap(new System.Collections.Generic.List<(byte[], int)> { (MjpegCapture.Ether(new byte[60]), 0) });
+        before = new FileInfo(log).Length;
+        icam = new ICAM2();
+        icam.startICAM2(new ICAM2_Decoder.Device { _FileName = noStream });
+        try
+        {
+            Assert.True(AvtpCapture.WaitFor(() => new FileInfo(log).Length > before));
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            Assert.True(AvtpCapture.WaitFor(() =>
+            {
+                object parser = typeof(ICAM2).GetField("_H264_PacketsParser", flags).GetValue(icam);
+                object player = typeof(ICAM2).GetField("_H264_Player", flags).GetValue(icam);
+                return player != null && !((H264_PacketParser)parser).isParserStarted() && !(bool)player.GetType().GetField("_StartStop", flags).GetValue(player);
+            }));
+            Assert.Contains("Error: no H.264 stream in " + noStream, File.ReadAllText(log));
         }
         finally
         {

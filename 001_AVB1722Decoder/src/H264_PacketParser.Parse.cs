@@ -13,6 +13,14 @@ partial class H264_PacketParser
 	int _PacketReadIndex = 0;
 
 	/// <summary>
+	/// Whether the parser opened its source and still runs.
+	/// </summary>
+	public bool isParserStarted()
+	{
+		return _StartStop;
+	}
+
+	/// <summary>
 	/// Takes each captured frame, reads Ethernet, an optional VLAN tag and the AVTP stream header,
 	/// and hands its RTP packet to H264ParsePacket. The RTP marker ends a picture, which goes into
 	/// the ring of parsed packets with its delay from the previous picture.
@@ -37,6 +45,7 @@ partial class H264_PacketParser
 				{
 					setError("Error: no H.264 stream in " + _LocalDevice._FileName);
 					_LocalDevice = null;
+					_StartStop = false;
 				}
 				Module1._sleep(1);
 				continue;

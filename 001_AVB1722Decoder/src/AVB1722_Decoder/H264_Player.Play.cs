@@ -13,12 +13,19 @@ namespace AVB1722_Decoder
 
         /// <summary>
         /// Opens the SDL window at the decoder's size, then decodes each parsed picture, shows it
-        /// through the YV12 overlay, waits its delay, and handles one window event every turn.
+        /// through the YV12 overlay, waits its delay, and handles one window event every turn. The
+        /// player closes when its parser never started or has stopped.
         /// </summary>
         private unsafe void startPlayer()
         {
             try
             {
+                // a parser that never started leaves nothing to show or to stop
+                if (!_H264_PacketParser.isParserStarted())
+                {
+                    _StartStop = false;
+                    return;
+                }
                 lock (Module1._SDLLock)
                 {
                     if (!_StartStop || !openWindow())
@@ -27,6 +34,11 @@ namespace AVB1722_Decoder
                 void* _AVPacket = Module1.av_packet_alloc();
                 while (_StartStop)
                 {
+                    if (!_H264_PacketParser.isParserStarted())
+                    {
+                        this.Dispose();
+                        break;
+                    }
                     int _Delay = 0;
                     bool _Shown = false;
                     lock (Module1._SDLLock)

@@ -121,7 +121,7 @@ namespace AVB1722_Decoder
                     // FREE ALL ALLOCATIONS AS THE THREADS, EVENT HANDLERS AND OTHER HAVE BEEN TERMINATED
                     Module1.av_free(_ViewContext);
                     // The flag is static and shared by every player, and clearing it keeps a
-                    // second teardown from freeing the surface again.
+                    // second teardown from freeing the window context again.
                     _IsAllocated = false;
                     
                 }

@@ -164,10 +164,9 @@ namespace VelneRa
             popupContainerControlVideo.Controls.Add(treeListFileVideo);
             popupContainerControlVideo.Controls.Add(treeListSourceVideo);
             repositoryItemPopupContainerEditVideo = new RepositoryItemPopupContainerEdit { PopupControl = popupContainerControlVideo };
-            toolStripMenuItem5 = new ToolStripMenuItem("Add file");
             toolStripMenuItem6 = new ToolStripMenuItem("Delete file");
             contextMenuStripVideo = new ContextMenuStrip(components);
-            contextMenuStripVideo.Items.AddRange(new ToolStripItem[] { toolStripMenuItem5, toolStripMenuItem6 });
+            contextMenuStripVideo.Items.Add(toolStripMenuItem6);
             treeListFileVideo.ContextMenuStrip = contextMenuStripVideo;
 
             barEditItemSourceVideo = EditItem("Source", repositoryItemPopupContainerEditVideo, null);
@@ -208,10 +207,9 @@ namespace VelneRa
             popupContainerControl7.Controls.Add(treeListFileInj);
             popupContainerControl7.Controls.Add(treeListSourceInj);
             repositoryItemPopupContainerEdit5 = new RepositoryItemPopupContainerEdit { PopupControl = popupContainerControl7 };
-            toolStripMenuAddInj = new ToolStripMenuItem("Add file");
             toolStripMenuDeleteInj = new ToolStripMenuItem("Delete file");
             contextMenuStripInj = new ContextMenuStrip(components);
-            contextMenuStripInj.Items.AddRange(new ToolStripItem[] { toolStripMenuAddInj, toolStripMenuDeleteInj });
+            contextMenuStripInj.Items.Add(toolStripMenuDeleteInj);
             treeListFileInj.ContextMenuStrip = contextMenuStripInj;
             barEditItem3 = EditItem("Adapter", repositoryItemPopupContainerEdit4, null);
             barEditItem4 = EditItem("Source", repositoryItemPopupContainerEdit5, null);

@@ -41,10 +41,9 @@ partial class H264_PacketParser
 		{
 			if (_RPacketCount >= _WPacketCount)
 			{
-				if (_IsFile && _WParsedCount == 0 && !_CaptureThread.IsAlive && _LocalDevice != null)
+				if (_IsFile && _WParsedCount == 0 && !_CaptureThread.IsAlive)
 				{
 					setError("Error: no H.264 stream in " + _LocalDevice._FileName);
-					_LocalDevice = null;
 					_StartStop = false;
 				}
 				Module1._sleep(1);

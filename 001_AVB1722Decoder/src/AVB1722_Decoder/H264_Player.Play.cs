@@ -9,7 +9,7 @@ namespace AVB1722_Decoder
         private const int AV_PIX_FMT_YUV420P = 0, AV_PIX_FMT_RGB24 = 2, SWS_BILINEAR = 2;
         private unsafe void* _Scaler;
         private unsafe void* _RGBScaler;
-        private int _SaveWidth, _SaveHeight, _PictureDelay;
+        private int _SaveWidth, _SaveHeight;
 
         /// <summary>
         /// Opens the SDL window at the decoder's size, then decodes each parsed picture, shows it
@@ -52,8 +52,7 @@ namespace AVB1722_Decoder
                             _Read = _H264_PacketParser.getParsedPacket(_RIndex, &_Packet, &_Delay);
                         if (_Read && _Packet->_Size > 0)
                         {
-                            _PictureDelay = _Delay;
-                            decodePicture(_AVPacket, _Packet);
+                            decodePicture(_AVPacket, _Packet, _Delay);
                             _H264_PacketParser.cleanParsedPacket(&_Index);
                             _Shown = true;
                         }
@@ -95,7 +94,7 @@ namespace AVB1722_Decoder
             return _ViewContext->overlay != null;
         }
 
-        private unsafe void decodePicture(void* _AVPacket, AVPacket* _Packet)
+        private unsafe void decodePicture(void* _AVPacket, AVPacket* _Packet, int _Delay)
         {
             void* _Context = _Decoder->_AVCodecContext;
             void* _Frame = _Decoder->_AVFrame;
@@ -110,10 +109,10 @@ namespace AVB1722_Decoder
                 return;
             }
             while (Module1.avcodec_receive_frame(_Context, _Frame) == 0)
-                showPicture((byte*)_Frame);
+                showPicture((byte*)_Frame, _Delay);
         }
 
-        private unsafe void showPicture(byte* _Frame)
+        private unsafe void showPicture(byte* _Frame, int _Delay)
         {
             SDL_Overlay* _Overlay = _ViewContext->overlay;
             _Scaler = Module1.sws_getCachedContext(_Scaler, *(int*)(_Frame + _FrameWidth), *(int*)(_Frame + _FrameHeight),
@@ -129,14 +128,14 @@ namespace AVB1722_Decoder
             short* _Rect = stackalloc short[] { (short)_ViewContext->overlay_rect.x, (short)_ViewContext->overlay_rect.y,
                 (short)_ViewContext->overlay_rect.w, (short)_ViewContext->overlay_rect.h };
             Module1.SDL_DisplayYUVOverlay(_Overlay, _Rect);
-            keepPicture(_Frame);
+            keepPicture(_Frame, _Delay);
         }
 
         /// <summary>
         /// Keeps the picture as RGB24 in _SavePPM for a snapshot, and records it when a stream file
         /// is set.
         /// </summary>
-        private unsafe void keepPicture(byte* _Frame)
+        private unsafe void keepPicture(byte* _Frame, int _Delay)
         {
             int _Width = *(int*)(_Frame + _FrameWidth), _Height = *(int*)(_Frame + _FrameHeight);
             if (_SavePPM == null)
@@ -160,7 +159,7 @@ namespace AVB1722_Decoder
             int* _Pitches = stackalloc int[] { _SavePPM->_LineSize };
             Module1.sws_scale(_RGBScaler, (byte**)_Frame, (int*)(_Frame + _FrameLineSize), 0, _Height, _Planes, _Pitches);
             if (_OfflineStream != null && _OfflineFile != null)
-                _OfflineStream.savePicture(_SavePPM, _Width, _Height, (UInt64)_PictureDelay);
+                _OfflineStream.savePicture(_SavePPM, _Width, _Height, (UInt64)_Delay);
         }
 
         /// <summary>

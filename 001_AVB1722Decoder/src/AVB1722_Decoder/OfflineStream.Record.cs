@@ -79,12 +79,11 @@ namespace AVB1722_Decoder {
                     setError("Error: picture " + _Index + " of " + _FileLocation + " is not a PPM");
                     return null;
                 }
+                // the pixels move to the start of the buffer, which convertPPMintoImage frees
                 UInt64 _PixelSize = _Read - (UInt64)_Position;
-                byte* _Pixels = (byte*)System.Runtime.InteropServices.Marshal.AllocHGlobal((IntPtr)(long)_PixelSize);
-                Buffer.MemoryCopy(_PPM + _Position, _Pixels, _PixelSize, _PixelSize);
-                Module1.delete(_PPM);
+                Buffer.MemoryCopy(_PPM + _Position, _PPM, _Row._Size, _PixelSize);
                 _DisplayDuration = (Int16)_Row._Duration;
-                return convertPPMintoImage(_Pixels, _PixelSize, _Fields[0], _Fields[1]);
+                return convertPPMintoImage(_PPM, _PixelSize, _Fields[0], _Fields[1]);
             } catch (Exception e) {
                 setError("Error:" + e.StackTrace.Trim() + " Message : " + e.Message.Trim());
                 return null;

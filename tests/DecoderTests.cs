@@ -30,7 +30,7 @@ public class DecoderTests
     [DllImport("libavutil.so.57")] static extern unsafe int av_opt_get_image_size(void* obj, string name, int flags, int* width, int* height);
 
     [Fact]
-    public void FileStreamIsDecodedAtItsSizeAndEscClosesTheWindow()
+    public void FileStreamIsDecodedAtItsSizeAndEscClosesTheWindowOnceARun()
     {
         string capture = AvtpCapture.WritePcap(AvtpCapture.StreamFrames());
         int closed = 0;
@@ -39,41 +39,50 @@ public class DecoderTests
         var icam = new ICAM2();
         try
         {
-            icam.startICAM2(new ICAM2_Decoder.Device { _FileName = capture });
-            Assert.True(AvtpCapture.WaitFor(() => H264_PacketParser._RParsedCount == 5));
-            Assert.Equal(5, H264_PacketParser._WParsedCount);
-            Assert.Equal((64, 48), LastPicture(icam));
+            for (int run = 1; run <= 3; run++)
+            {
+                icam.startICAM2(new ICAM2_Decoder.Device { _FileName = capture });
+                Assert.True(AvtpCapture.WaitFor(() => H264_PacketParser._RParsedCount == 5));
+                Assert.Equal(5, H264_PacketParser._WParsedCount);
+                Assert.Equal((64, 48), LastPicture(icam));
 
-            AvtpCapture.PressKey(27);
-            Assert.True(AvtpCapture.WaitFor(() => closed == 1));
+                AvtpCapture.PressKey(27);
+                Assert.True(AvtpCapture.WaitFor(() => closed >= run && H264_PacketParser._WParsedCount == 0));
+                Assert.Equal(run, closed);
+            }
         }
         finally
         {
             icam.stopICAM2();
             ICAM2._WindowClosed -= onClosed;
         }
-        Assert.Equal(1, closed);
+        Assert.Equal(3, closed);
     }
 
     [Fact]
-    public unsafe void LiveStreamOnLoopbackIsShownAndDumped()
+    public unsafe void LiveStreamOnLoopbackIsShownAndRecordedPictureForPictureAndDumped()
     {
         string dump = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pcap");
+        string recording = Path.ChangeExtension(dump, ".huv");
         IntPtr lo = Marshal.StringToHGlobalAnsi("lo");
         var icam = new ICAM2();
         try
         {
+            icam.saveICAM2Stream(recording);
             icam.startICAM2(new ICAM2_Decoder.Device { _DeviceName = (sbyte*)lo, _FileName = dump, _DumpFile = true });
             System.Threading.Thread.Sleep(1500);
-            AvtpCapture.SendOnLoopback(AvtpCapture.StreamFrames());
+            // half a second's pause after the third picture
+            AvtpCapture.SendOnLoopback(AvtpCapture.StreamFrames().Select(f => (f.frame, f.ms < 120 ? f.ms : f.ms + 500)).ToList());
             Assert.True(AvtpCapture.WaitFor(() => H264_PacketParser._WParsedCount >= 5));
-            Assert.True(AvtpCapture.WaitFor(() => H264_PacketParser._RParsedCount == H264_PacketParser._WParsedCount - 1));
+            Assert.True(AvtpCapture.WaitFor(() => H264_PacketParser._RParsedCount == H264_PacketParser._WParsedCount));
             Assert.Equal((64, 48), LastPicture(icam));
         }
         finally
         {
             icam.stopICAM2();
         }
+        // each picture once, in order, as a capture file of the same stream records them
+        Assert.Equal(File.ReadAllBytes(RecordingTests.Record()), File.ReadAllBytes(recording));
         Assert.True(AvtpCapture.WaitFor(() => File.Exists(dump) && AvtpCapture.ReadPcap(dump).Count(f => f.Length > 17 && f[16] == 0x88 && f[17] == 0xB5 || f[12] == 0x88 && f[13] == 0xB5) >= AvtpCapture.StreamFrames().Count));
     }
 }

@@ -62,6 +62,11 @@ public class RecordingTests
             }
         }
         Assert.Equal(new short[] { 0, 40, 40, 40, 40 }, durations);
+
+        // a second call reads the file that it is given
+        icam.readICAM2OfflineStream(RecordDirect(40, 40));
+        Assert.Equal(2, icam.getImageCount());
+        Assert.Equal(new Size(8, 4), icam.getOfflineImage(1, ref durations[0]).Size);
     }
 
     [Fact]
@@ -143,6 +148,31 @@ public class RecordingTests
         Assert.True(recording.closeStreamFile());
         Marshal.FreeHGlobal(pixels);
         return stream;
+    }
+
+    [Fact]
+    public unsafe void EachRowOfAPictureOfAnyWidthReadsBackAtItsStride()
+    {
+        string stream = TempFile(".huv");
+        var recording = new OfflineStream(stream);
+        byte[] rgb = Enumerable.Range(0, 5 * 3 * 3).Select(i => (byte)(i * 5)).ToArray();
+        fixed (byte* pixels = rgb)
+        {
+            var picture = new AVPicture { _Data = pixels, _LineSize = 5 * 3 };
+            recording.savePicture(&picture, 5, 3, 40);
+        }
+        Assert.True(recording.closeStreamFile());
+
+        var reader = new OfflineStream(stream);
+        reader.readOfflineStream();
+        short duration = 0;
+        using (var image = (Bitmap)reader.getImage(0, ref duration))
+            for (int y = 0; y < 3; y++)
+                for (int x = 0; x < 5; x++)
+                {
+                    int at = (y * 5 + x) * 3;
+                    Assert.Equal(Color.FromArgb(rgb[at], rgb[at + 1], rgb[at + 2]), image.GetPixel(x, y));
+                }
     }
 
     [Fact]

@@ -20,6 +20,12 @@ partial class H264_PacketParser
 		return _StartStop;
 	}
 
+	/// <summary>Whether the parser reads a live adapter, not a capture file.</summary>
+	public bool isLiveInput()
+	{
+		return !_IsFile;
+	}
+
 	/// <summary>
 	/// Takes each captured frame, reads Ethernet, an optional VLAN tag and the AVTP stream header,
 	/// and hands its RTP packet to H264ParsePacket. The RTP marker ends a picture, which goes into

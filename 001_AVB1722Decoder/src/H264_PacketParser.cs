@@ -195,18 +195,18 @@ partial class H264_PacketParser : WinPcap_Controller
 			}
 			else
 			{
-				// Live input skips to the newest slot, dropping any backlog. With the write index
-				// at 5 it reads slot 4 and sets the read count to one less than the write count.
+				// Live input skips to the newest slot, dropping any backlog, and counts every written
+				// picture as read. With the write index at 5 it reads slot 4, at 0 slot 418.
 				if (_RParsedCount < _WParsedCount && _StartStop == true)
 				{
 					if (_ParsedWriteIndex > 0)
 					{
 						*_RIndex = _ParsedWriteIndex - 1;
-						_RParsedCount = _WParsedCount - 1;
+						_RParsedCount = _WParsedCount;
 					}
 					else
 					{
-						*_RIndex = _ParsedWriteIndex;
+						*_RIndex = 418;
 						_RParsedCount = _WParsedCount;
 					}
 
@@ -427,10 +427,13 @@ partial class H264_PacketParser : WinPcap_Controller
 				// record sequence number
 				_DemuxContext->_Sequence = (ushort)_Sequence;
 
-				// Moves past the fixed 12-byte header; CSRC entries and header extensions are not
-				// skipped.
-				_Len -= 12;
-				_Buffer += 12;
+				// Moves past the fixed 12-byte header, the CSRC entries and, with X set, the header
+				// extension (RFC 3550); a packet too short for them is rejected below.
+				int _HeaderLength = 12 + 4 * (_Buffer[0] & 0x0F);
+				if ((_Buffer[0] & 0x10) != 0)
+					_HeaderLength += 4 + (_Len >= _HeaderLength + 4 ? 4 * Module1.hl(*(ushort*)(_Buffer + _HeaderLength + 2)) : 0);
+				_Len -= _HeaderLength;
+				_Buffer += _HeaderLength;
 
 				// packet length don't count
 				if(((uint)(_Len - 1)) < 1500 && _StartStop == true)

@@ -13,8 +13,8 @@ namespace AVB1722_Decoder
 
         /// <summary>
         /// Opens the SDL window at the decoder's size, then decodes each parsed picture, shows it
-        /// through the YV12 overlay, waits its delay, and handles one window event every turn. The
-        /// player closes when its parser never started or has stopped.
+        /// through the YV12 overlay, waits its delay when it comes from a file, and handles one
+        /// window event every turn. The player closes when its parser never started or has stopped.
         /// </summary>
         private unsafe void startPlayer()
         {
@@ -31,6 +31,7 @@ namespace AVB1722_Decoder
                     if (!_StartStop || !openWindow())
                         return;
                 }
+                bool _Live = _H264_PacketParser.isLiveInput();
                 void* _AVPacket = Module1.av_packet_alloc();
                 while (_StartStop)
                 {
@@ -53,13 +54,18 @@ namespace AVB1722_Decoder
                         if (_Read && _Packet->_Size > 0)
                         {
                             decodePicture(_AVPacket, _Packet, _Delay);
+                            // the slot just decoded: live input's is at the index put out, a file's
+                            // before it
+                            if (_Live)
+                                _Index = _ReadIndex;
                             _H264_PacketParser.cleanParsedPacket(&_Index);
                             _Shown = true;
                         }
                         _ViewContext->sdlevent.type = 0;
                         windowManager();
                     }
-                    Module1._sleep(_Shown ? Math.Max(_Delay, 1) : 1);
+                    // a file is shown at the pace it was captured; live input comes at its own
+                    Module1._sleep(_Shown && !_Live ? Math.Max(_Delay, 1) : 1);
                 }
             }
             catch (Exception e)

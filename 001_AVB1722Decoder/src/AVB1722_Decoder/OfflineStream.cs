@@ -121,17 +121,17 @@ namespace AVB1722_Decoder {
                 Rectangle rec = new Rectangle(0, 0, _Width, _Height);
                 BitmapData locbit = _Frame.LockBits(rec, ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
                 byte* buff = (byte*)(void*)locbit.Scan0;
-                // Stride is rounded up to 4 bytes. For example, 2x2 pixels give a stride of 8 and
-                // a capacity of 16. With 12 source bytes the limit is 12, so four pixels are
-                // copied.
-                UInt64 _Capacity = (UInt64)Math.Abs(locbit.Stride) * (UInt64)_Height;
-                UInt64 _Limit = Math.Min(_Size, _Capacity);
+                // The PPM's rows are 3 * _Width bytes; each lands at its stride, which is rounded
+                // up to 4 bytes. For example, 2x2 pixels give rows of 6 bytes at a stride of 8.
+                UInt64 _Row = (UInt64)_Width * 3;
+                UInt64 _Limit = Math.Min(_Size, _Row * (UInt64)_Height);
                   // Bytes are copied in reverse order within each triple because Format24bppRgb
                   // stores blue first in memory.
                   while (i + 2 < _Limit) {
-                    buff[i] = _PPMBuffer[i + 2];
-                    buff[i+1] = _PPMBuffer[i + 1];
-                    buff[i+2] = _PPMBuffer[i];
+                    byte* _Pixel = buff + (long)(i / _Row) * locbit.Stride + (long)(i % _Row);
+                    _Pixel[0] = _PPMBuffer[i + 2];
+                    _Pixel[1] = _PPMBuffer[i + 1];
+                    _Pixel[2] = _PPMBuffer[i];
                     i += 3;
                 }
                 Module1.delete(_PPMBuffer);

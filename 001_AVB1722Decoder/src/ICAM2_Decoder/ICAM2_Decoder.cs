@@ -83,14 +83,13 @@ namespace ICAM2_Decoder
 
         public void readICAM2OfflineStream(String _OfflineFile)
         {
-            // The object is created once, so the file name is used only on the first call; later
-            // calls close and re-read that same stream.
-            if(_OfflineStream == null)
+            // Each call closes the stream read before and reads the file that it is given.
+            if(_OfflineStream != null)
             {
-                _OfflineStream = new OfflineStream(_OfflineFile);
+                _OfflineStream.closeStreamFile();
             }
 
-            _OfflineStream.closeStreamFile();
+            _OfflineStream = new OfflineStream(_OfflineFile);
             _OfflineStream.readOfflineStream();
         }
 
@@ -131,6 +130,9 @@ namespace ICAM2_Decoder
                 _H264_Player._OfflineFilePath = null;
                 ((IDisposable)_H264_Player).Dispose();
             }
+
+            // Once stopped, this instance no longer hears the player's closes.
+            H264_Player._WindowClosed -= new H264_Player.WindowClosed(windowClosed);
 
             if(_H264_PacketsParser != null)
                _H264_PacketsParser.stopParser();
@@ -212,7 +214,8 @@ namespace ICAM2_Decoder
                         _OfflinePlayerCalled             = false;
                     }
 
-                    // Static event: every run of this thread adds one more handler.
+                    // Static event: this instance's handler is added once, whatever the runs.
+                    H264_Player._WindowClosed -= new H264_Player.WindowClosed(windowClosed);
                     H264_Player._WindowClosed += new H264_Player.WindowClosed(windowClosed);
 
                     _StartStop = true;

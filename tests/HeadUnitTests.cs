@@ -27,8 +27,15 @@ public class HeadUnitTests
         var menu = VelneRaTests.Open();
         try
         {
-            SourceFile(menu, AvtpCapture.WritePcap(AvtpCapture.StreamFrames()));
+            // a file that opens no window: pressed again, the button is back at its start
             var button = Ui.Field<BarItem>(menu, "HeadUnitView_barButtonItem");
+            SourceFile(menu, Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pcap"));
+            Ui.Run(button.PerformClick);
+            Assert.True(Flag(menu, "HeadUnitStat"));
+            Ui.Run(button.PerformClick);
+            Assert.False(Flag(menu, "HeadUnitStat") || Flag(menu, "HeadUnitLive"));
+
+            SourceFile(menu, AvtpCapture.WritePcap(AvtpCapture.StreamFrames()));
             Ui.Run(button.PerformClick);
             Assert.True(Flag(menu, "HeadUnitStat") && Flag(menu, "HeadUnitLive"));
             Assert.Equal(89, button.LargeImageIndex);
@@ -83,8 +90,7 @@ public class HeadUnitTests
             VelneRaTests.Close(menu);
             ICAM2._WindowClosed -= onClosed;
         }
-        // every run of ICAM2 adds a handler to the player's static event, so it may come more than once
-        Assert.True(closed >= 1);
+        Assert.Equal(1, closed);
         Assert.Equal(0, H264_PacketParser._WParsedCount);
         string dump = MjpegTests.Newest("HeadUnit_*.pcap");
         Assert.True(AvtpCapture.WaitFor(() => AvtpCapture.ReadPcap(dump).Count(f => f.Length > 17 && (f[16] == 0x88 && f[17] == 0xB5 || f[12] == 0x88 && f[13] == 0xB5)) >= AvtpCapture.StreamFrames().Count));

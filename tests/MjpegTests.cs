@@ -37,6 +37,24 @@ public class MjpegTests
         });
     }
 
+    /// <summary>Rests the pointer on a row of the tree and returns the text of the tooltip that comes.</summary>
+    static string ToolTip(MenuGenerale menu, string controller, TreeList tree, int row)
+    {
+        string text = null;
+        var tips = Ui.Field<DevExpress.Utils.ToolTipController>(menu, controller);
+        DevExpress.Utils.ToolTipControllerGetActiveObjectInfoEventHandler read = (s, e) => text = e.Info?.Text;
+        tips.GetActiveObjectInfo += read;
+        Ui.Run(() =>
+        {
+            ListView view = tree.Controls.OfType<ListView>().Single();
+            Rectangle bounds = view.Items[row].Bounds;
+            Cursor.Position = view.PointToScreen(new Point(bounds.Left + 5, bounds.Top + bounds.Height / 2));
+            Ui.Call(view, "OnMouseHover", EventArgs.Empty);
+        });
+        tips.GetActiveObjectInfo -= read;
+        return text;
+    }
+
     internal static void Check(MenuGenerale menu, string item) =>
         Ui.Run(() => Ui.Call(Ui.Field<System.Collections.Generic.List<Control>>(Ui.Field<BarItem>(menu, item), "_Links")[0].Controls[1], "OnClick", EventArgs.Empty));
 
@@ -60,6 +78,12 @@ public class MjpegTests
                 Assert.Equal("Open file", sources.Nodes[0].GetValue("Name"));
                 Assert.Contains("lo", sources.Nodes.Select(n => (string)n.GetValue("Name")));
             });
+            var popup = Ui.Field<PopupContainerControl>(menu, "popupContainerControlVideo");
+            Ui.Run(() => popup.OwnerEdit.ShowPopup());
+            int lo = Ui.Run(() => sources.Nodes.ToList().FindIndex(n => (string)n.GetValue("Name") == "lo"));
+            Assert.Equal("Source : lo \n", ToolTip(menu, "toolTipController1", sources, lo));
+            Assert.Equal("A previously captured file/Most recent sessions.", ToolTip(menu, "toolTipController1", sources, 0));
+            Ui.WithDialogs(() => popup.OwnerEdit.ClosePopup());
 
             Ui.WithDialogs(() => Ui.Field<BarItem>(menu, "barSubOpen").PerformClick(), Ui.FileName(capture));
             Assert.Equal(capture, Ui.Field<BarEditItem>(menu, "barEditItemSourceVideo").EditValue);
@@ -68,9 +92,23 @@ public class MjpegTests
             Ui.WithDialogs(() => Pick(menu, "treeListSourceVideo", t => t.Nodes[0]), Ui.FileName(recording));
             Assert.Equal(recording, Ui.Field<BarEditItem>(menu, "barEditItemSourceVideo").EditValue);
             Assert.False(Ui.Field<BarItem>(menu, "barButtonItemStVideo").Enabled);
+            Ui.Run(() => popup.OwnerEdit.ShowPopup());
+            Assert.Equal("\nRight click to add files.\n", ToolTip(menu, "toolTipController2", Ui.Field<TreeList>(menu, "treeListFileVideo"), 0));
+            Ui.Run(() => popup.OwnerEdit.ClosePopup());
 
+            // the injection popups closed without a pick take the first node
             var adapters = Ui.Field<TreeList>(menu, "treeListInjAdapters");
             var adapterPopup = Ui.Field<PopupContainerControl>(menu, "popupContainerControl4");
+            var injectionSources = Ui.Field<PopupContainerControl>(menu, "popupContainerControl7");
+            Ui.Run(() =>
+            {
+                adapterPopup.OwnerEdit.ShowPopup();
+                adapterPopup.OwnerEdit.ClosePopup();
+                injectionSources.OwnerEdit.ShowPopup();
+                injectionSources.OwnerEdit.ClosePopup();
+            });
+            Assert.Equal(Ui.Run(() => adapters.Nodes[0].GetValue("Name")), Ui.Field<BarEditItem>(menu, "barEditItem3").EditValue);
+            Assert.Equal(Ui.Run(() => Ui.Field<TreeList>(menu, "treeListSourceInj").Nodes[0].GetValue("Name")), Ui.Field<BarEditItem>(menu, "barEditItem4").EditValue);
             Ui.Run(() =>
             {
                 adapterPopup.OwnerEdit.ShowPopup();
@@ -88,6 +126,12 @@ public class MjpegTests
             Ui.Run(() => Assert.Equal(new[] { capture, recording }, files.Nodes.Select(n => (string)n.GetValue("Name"))));
             Ui.Run(() => { files.FocusedNode = files.Nodes[0]; Ui.Field<ToolStripMenuItem>(menu, "toolStripMenuItem6").PerformClick(); });
             Ui.Run(() => Assert.Equal(new[] { recording }, files.Nodes.Select(n => (string)n.GetValue("Name"))));
+            Assert.Equal(new[] { recording }, File.ReadAllLines(RecentFiles));
+
+            // ten at the most: the eleventh drops the oldest
+            var names = Enumerable.Range(1, 10).Select(i => "/tmp/recent" + i + ".pcap").ToList();
+            Ui.Run(() => names.ForEach(name => Ui.Call(menu, "AddToMostRecentFiles", name, null)));
+            Ui.Run(() => Assert.Equal(names, files.Nodes.Select(n => (string)n.GetValue("Name"))));
         }
         finally { VelneRaTests.Close(menu); }
     }
@@ -112,7 +156,7 @@ public class MjpegTests
     [Fact]
     public void StartAnalysesACaptureFileShowsAndRecordsItsPicturesAndStopEndsIt()
     {
-        var frames = MjpegCapture.Frames(p => MjpegCapture.Udp(p), Red, Green, Blue);
+        var frames = MjpegCapture.Frames(p => MjpegCapture.Udp(p, 40000), Red, Green, Blue);
         frames.Insert(2, (MjpegCapture.Udp(new byte[] { 0xFF, 0xD8, 1, 2 }, 6000), 10));
         string capture = AvtpCapture.WritePcap(frames);
         var menu = VelneRaTests.Open();
@@ -123,7 +167,7 @@ public class MjpegTests
             Ui.Run(() =>
             {
                 Ui.Field<BarEditItem>(menu, "barEditItemFormatVideo").EditValue = "UDP";
-                Ui.Field<BarEditItem>(menu, "Port_barEditItem").EditValue = (decimal)MjpegCapture.Port;
+                Ui.Field<BarEditItem>(menu, "Port_barEditItem").EditValue = 40000m;
             });
             Check(menu, "barEditItemRecordMJ");
             Check(menu, "barEditItemChechVideo");
@@ -140,6 +184,12 @@ public class MjpegTests
             Ui.Run(() => start.PerformClick());
             Assert.Equal("Start", start.Caption);
             Assert.Equal(3, MjpegCapture.Pictures(File.ReadAllBytes(Newest("*.mjpeg"))));
+
+            // closing the window while it runs sets the button back
+            Ui.Run(() => start.PerformClick());
+            Assert.Equal("Stop", start.Caption);
+            VelneRaTests.Click(menu, "_Close");
+            Assert.Equal("Start", start.Caption);
         }
         finally { VelneRaTests.Close(menu); }
     }
@@ -151,6 +201,9 @@ public class MjpegTests
         try
         {
             Pick(menu, "treeListSourceVideo", t => t.Nodes.First(n => (string)n.GetValue("Name") == "lo"));
+            // an Open cancelled, from the source popup or the application menu, keeps the interface
+            Ui.WithDialogs(() => Pick(menu, "treeListSourceVideo", t => t.Nodes[0]));
+            Ui.WithDialogs(() => Ui.Field<BarItem>(menu, "barSubOpen").PerformClick());
             Assert.Equal("lo", Ui.Field<BarEditItem>(menu, "barEditItemSourceVideo").EditValue);
             Ui.Run(() =>
             {

@@ -75,7 +75,13 @@ public class VelneRaTests
                 Assert.Equal(chosen, ribbon.RibbonStyle);
                 Assert.Equal(chosen.ToString(), LectureXML.Get_StyleName());
             }
+            Ui.Run(() => style.EditValue = RibbonControlStyle.Office2010);
         }
+        finally { Close(menu); }
+
+        // the saved style is the window's at its next start
+        menu = Open();
+        try { Assert.Equal(RibbonControlStyle.Office2010, Ui.Field<RibbonControl>(menu, "ribbonControl1").RibbonStyle); }
         finally { Close(menu); }
     }
 
@@ -153,6 +159,7 @@ public class VelneRaTests
                     Assert.Equal("Lilian", ((XtraForm)opened).LookAndFeel.SkinName);
             }
             Assert.Same(Ui.Run(() => menu.MdiChildren.Last()), menu.FormAnalyse);
+            Assert.All(Ui.Run(() => menu.MdiChildren.OfType<FormMainCF>().ToList()), analysis => Assert.Equal("Lilian", analysis.LookAndFeel.SkinName));
 
             var about = Ui.WithDialogs(() => Ui.Field<BarItem>(menu, "About").PerformClick());
             Assert.Contains("Video Analyzer", Assert.Single(about));

@@ -92,9 +92,10 @@ namespace DevExpress.Utils
         private readonly ToolTip _ToolTip = new ToolTip();
         public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
 
-        internal void Attach(Control control)
+        /// <summary>The owner is asked for and shows the tooltip; view is the part of it that the pointer rests on.</summary>
+        internal void Attach(Control owner, Control view)
         {
-            control.MouseHover += (s, e) => ShowFor(control, control.PointToClient(Control.MousePosition));
+            view.MouseHover += (s, e) => ShowFor(owner, view.PointToClient(Control.MousePosition));
         }
 
         internal string ShowFor(Control control, Point position)

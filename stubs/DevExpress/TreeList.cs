@@ -141,7 +141,7 @@ namespace DevExpress.XtraTreeList
         public ToolTipController ToolTipController
         {
             get => _ToolTipController;
-            set { _ToolTipController = value; value?.Attach(_View); }
+            set { _ToolTipController = value; value?.Attach(this, _View); }
         }
 
         public TreeListNode FocusedNode
@@ -159,7 +159,7 @@ namespace DevExpress.XtraTreeList
         }
         public void SetFocusedNode(TreeListNode node) => FocusedNode = node;
 
-        /// <summary>A DataTable gives a node per row; the columns read the row's fields.</summary>
+        /// <summary>A DataTable gives a node per row; the columns read the row's fields. Loaded nodes focus the first.</summary>
         public object DataSource
         {
             get => _DataSource;
@@ -176,6 +176,7 @@ namespace DevExpress.XtraTreeList
                     Nodes._List.Add(node);
                     _View.Items.Add(MakeItem(node));
                 }
+            if (FocusedNode == null) FocusedNode = Nodes.FirstNode;
         }
 
         public void BeginUnboundLoad() => _View.BeginUpdate();
@@ -189,6 +190,7 @@ namespace DevExpress.XtraTreeList
             for (int i = 0; i < values.Length; i++) node._Values[i] = values[i];
             Nodes._List.Add(node);
             _View.Items.Add(MakeItem(node));
+            if (FocusedNode == null) FocusedNode = node;
             return node;
         }
 

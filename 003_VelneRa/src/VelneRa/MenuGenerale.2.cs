@@ -242,8 +242,8 @@ namespace VelneRa
 
     /// <summary>
     /// Adds the same name to both the inject and video recent lists. An existing entry with that
-    /// name is removed first so a name appears once, and when a list is full its last node is
-    /// dropped. Errors are logged and swallowed, so a failed add leaves the lists partly updated.
+    /// name is removed first so a name appears once, and when a list is full its first node, the
+    /// oldest, is dropped. Errors are logged and swallowed, so a failed add leaves the lists partly updated.
     /// </summary>
     private void AddToMostRecentFiles(string name,  BarListItem list)
     {
@@ -283,8 +283,8 @@ namespace VelneRa
 
         // The count is checked after the duplicate is removed, so re-adding a name that is already
         // listed does not evict another entry.
-        if (treeListFileInj.Nodes.Count >= MaxRecentFiles) { treeListFileInj.Nodes.Remove(treeListFileInj.Nodes.LastNode); }
-        if (treeListFileVideo.Nodes.Count >= MaxRecentFiles) { treeListFileVideo.Nodes.Remove(treeListFileVideo.Nodes.LastNode); }
+        if (treeListFileInj.Nodes.Count >= MaxRecentFiles) { treeListFileInj.Nodes.Remove(treeListFileInj.Nodes.FirstNode); }
+        if (treeListFileVideo.Nodes.Count >= MaxRecentFiles) { treeListFileVideo.Nodes.Remove(treeListFileVideo.Nodes.FirstNode); }
 
         // The new id is at least one above the first node's id and at least the node count. With
         // three nodes and the first id at 5, the new id is 6.
@@ -481,7 +481,6 @@ namespace VelneRa
       // If pcap file
       FormAnalyse.simpleButtonRefreshMACs.Enabled = false;
       FormAnalyse.buttonEditPcapFileR.Enabled = true;
-      TypeSourceVideo = true;
       applicationMenu1.HidePopup();
       // Only .pcap files are offered. The file name is cleared so the dialog opens without a
       // preselected entry.
@@ -497,8 +496,9 @@ namespace VelneRa
         // OpenFile opens a stream that is only tested here and then left unused.
         if (openFileDialog1.OpenFile() != null)
         {
-          // MAC refresh is enabled and the pcap button disabled only once a file was actually
-          // chosen; cancelling leaves the state set at the top of the method.
+          // File mode, MAC refresh enabled and the pcap button disabled only once a file was
+          // actually chosen; cancelling keeps the source and its mode.
+          TypeSourceVideo = true;
           FormAnalyse.simpleButtonRefreshMACs.Enabled = true;
           FormAnalyse.buttonEditPcapFileR.Enabled = false;
           barEditItemSourceVideo.EditValue = openFileDialog1.FileName.ToString();

@@ -363,8 +363,7 @@ namespace VelneRa
                 FormCameraUpdate.Show();
 
                 FormCameraUpdate.WindowState = System.Windows.Forms.FormWindowState.Normal;
-                // Reapplies a skin to any open FormMainCF, using this button's own caption as the
-                // skin name.
+                // Reapplies the saved skin to any open FormMainCF.
                 System.Windows.Forms.Form f = null;
                 System.Windows.Forms.Form[] C = this.MdiChildren;
                 for (int i = 0; i < C.Length; i++)
@@ -373,7 +372,7 @@ namespace VelneRa
                     if (f.GetType().ToString() == "MJPEG.Forms.FormMainCF")
                     {
                         MJPEG.Forms.FormMainCF f1 = (MJPEG.Forms.FormMainCF)f;
-                        f1.LookAndFeel.SetSkinStyle(e.Item.Caption);
+                        f1.LookAndFeel.SetSkinStyle(LectureXML.Get_SkinName().ToString());
                     }
                 }
                 this.Refresh();
@@ -635,9 +634,8 @@ namespace VelneRa
                         {
                             barEditItemRecordPcap.EditValue = false;
 
-                            // Convert.ToInt16 only accepts ports from -32768 to 32767. A larger
-                            // value such as 50000 throws OverflowException, which ends in the
-                            // message box.
+                            // Convert.ToUInt16 accepts ports from 0 to 65535; any other value
+                            // throws OverflowException, which ends in the message box.
                             FormMainCF.StartAnalyse(TypeSourceVideo != true,
                                 Convert.ToBoolean(barEditItemChechVideo.EditValue),
                                 Convert.ToBoolean(barEditItemRecordMJ.EditValue),
@@ -646,7 +644,7 @@ namespace VelneRa
                                 Convert.ToBoolean(barEditItemStartImage.EditValue),
                                 Convert.ToBoolean(barEditItemKeepLast.EditValue),
                                 Convert.ToString(barEditItemSourceVideo.EditValue), barEditItemFormatVideo.EditValue.ToString(),
-                                Convert.ToInt16(Port_barEditItem.EditValue),
+                                Convert.ToUInt16(Port_barEditItem.EditValue),
                                 Convert.ToString(EthrType_barEditItem.EditValue));
                         }
                         else
@@ -673,7 +671,7 @@ namespace VelneRa
                                     Convert.ToBoolean(barEditItemDisplayVideo.EditValue),
                                     Convert.ToBoolean(barEditItemStartImage.EditValue),
                                     Convert.ToBoolean(barEditItemKeepLast.EditValue),
-                                    NameNetWork, barEditItemFormatVideo.EditValue.ToString(), Convert.ToInt16(Port_barEditItem.EditValue),
+                                    NameNetWork, barEditItemFormatVideo.EditValue.ToString(), Convert.ToUInt16(Port_barEditItem.EditValue),
                                     Convert.ToString(EthrType_barEditItem.EditValue));
                             }
                         }

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using CFisheye;
@@ -8,6 +9,7 @@ using MJPEG.Forms;
 
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
+using DevExpress.XtraTreeList.Nodes;
 using System.Management;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
@@ -138,7 +140,7 @@ namespace VelneRa
                                 TypeV = 0;
                             }
 
-                            F.StartAnalyse(Convert.ToBoolean(TypeV), Convert.ToBoolean(barEditItemChechVideo.EditValue), Convert.ToBoolean(barEditItemRecordMJ.EditValue), Convert.ToBoolean(barEditItemRecordPcap.EditValue), Convert.ToBoolean(barEditItemDisplayVideo.EditValue), Convert.ToBoolean(barEditItemStartImage.EditValue), Convert.ToBoolean(barEditItemKeepLast.EditValue), barEditItemSourceVideo.EditValue.ToString(), barEditItemFormatVideo.EditValue.ToString(), Convert.ToInt16(Port_barEditItem.EditValue), Convert.ToString(EthrType_barEditItem.EditValue));
+                            F.StartAnalyse(Convert.ToBoolean(TypeV), Convert.ToBoolean(barEditItemChechVideo.EditValue), Convert.ToBoolean(barEditItemRecordMJ.EditValue), Convert.ToBoolean(barEditItemRecordPcap.EditValue), Convert.ToBoolean(barEditItemDisplayVideo.EditValue), Convert.ToBoolean(barEditItemStartImage.EditValue), Convert.ToBoolean(barEditItemKeepLast.EditValue), barEditItemSourceVideo.EditValue.ToString(), barEditItemFormatVideo.EditValue.ToString(), Convert.ToUInt16(Port_barEditItem.EditValue), Convert.ToString(EthrType_barEditItem.EditValue));
                         }
                         else
                         {
@@ -163,7 +165,7 @@ namespace VelneRa
                                     TypeV = 0;
                                 }
 
-                                F.StartAnalyse(Convert.ToBoolean(TypeV), Convert.ToBoolean(barEditItemChechVideo.EditValue), Convert.ToBoolean(barEditItemRecordMJ.EditValue), Convert.ToBoolean(barEditItemRecordPcap.EditValue), Convert.ToBoolean(barEditItemDisplayVideo.EditValue), Convert.ToBoolean(barEditItemStartImage.EditValue), Convert.ToBoolean(barEditItemKeepLast.EditValue), nv, barEditItemFormatVideo.EditValue.ToString(), Convert.ToInt16(Port_barEditItem.EditValue), Convert.ToString(EthrType_barEditItem.EditValue));
+                                F.StartAnalyse(Convert.ToBoolean(TypeV), Convert.ToBoolean(barEditItemChechVideo.EditValue), Convert.ToBoolean(barEditItemRecordMJ.EditValue), Convert.ToBoolean(barEditItemRecordPcap.EditValue), Convert.ToBoolean(barEditItemDisplayVideo.EditValue), Convert.ToBoolean(barEditItemStartImage.EditValue), Convert.ToBoolean(barEditItemKeepLast.EditValue), nv, barEditItemFormatVideo.EditValue.ToString(), Convert.ToUInt16(Port_barEditItem.EditValue), Convert.ToString(EthrType_barEditItem.EditValue));
                             }
                         }
                     }
@@ -194,6 +196,7 @@ namespace VelneRa
                 {
                     treeListFileVideo.FocusedNode.Nodes.Clear();
                     treeListFileVideo.DeleteNode(treeListFileVideo.FocusedNode);
+                    SaveMostRecentFiles(null);
                 }
             }
             catch (System.ComponentModel.Win32Exception ex)
@@ -226,11 +229,6 @@ namespace VelneRa
                 {
                     if (treeListSourceVideo.FocusedNode.GetValue("Name").ToString() == "Open file")
                     {
-                        FormAnalyse.simpleButtonRefreshMACs.Enabled = true;
-                        FormAnalyse.buttonEditPcapFileR.Enabled = false;
-                        // File mode is set before the dialog opens, so it stays set even when the
-                        // dialog is cancelled.
-                        TypeSourceVideo = true;
                         openFileDialog1.Filter = "pcap files (*.pcap)|*.pcap|Head Unit Video (*.huv)|*.huv";
                         openFileDialog1.FilterIndex = 1;
                         openFileDialog1.RestoreDirectory = true;
@@ -238,6 +236,10 @@ namespace VelneRa
 
                         if (openFileDialog1.ShowDialog() == DialogResult.OK)
                         {
+                            FormAnalyse.simpleButtonRefreshMACs.Enabled = true;
+                            FormAnalyse.buttonEditPcapFileR.Enabled = false;
+                            // File mode is set only once a file is chosen.
+                            TypeSourceVideo = true;
                             timer1.Start();
                             if (openFileDialog1.OpenFile() != null)
                             {
@@ -259,6 +261,14 @@ namespace VelneRa
                                     barButtonItemStVideo.Enabled = true;
                                 }
                             }
+                        }
+                        else
+                        {
+                            // A cancel keeps the source picked before: its interface, or its file.
+                            TreeListNode picked = treeListSourceVideo.Nodes.FirstOrDefault(n => n.GetValue("Name").ToString() == Convert.ToString(e.Value));
+                            TypeSourceVideo = picked == null && e.Value != null;
+                            if (picked != null)
+                                treeListSourceVideo.FocusedNode = picked;
                         }
                     }
                     else

@@ -32,10 +32,17 @@ namespace VelneRa
         {
             if (HeadUnitStat)
             {
+                // the button gets back to its start state, whether or not a window came
                 if (HeadUnitPlay)
+                {
                     _ICAM2.destroyOfflinePlayer();
+                    HUVS_play_Closed();
+                }
                 else
+                {
                     _ICAM2.stopICAM2();
+                    SDL_Window_Closed();
+                }
                 return;
             }
             string source = Convert.ToString(barEditItemSourceVideo.EditValue);
@@ -98,6 +105,7 @@ namespace VelneRa
             MaxRecentFiles = 10;
             InitMostRecentFiles(null);
             treeList6.DataSource = LectureXML.LectureFichierXML(Module1.Get_settingsFile() + "\\CameraCalls.xml", true);
+            biStyle.EditValue = Enum.Parse(typeof(RibbonControlStyle), LectureXML.Get_StyleName());
 
             FormAnalyse = new MJPEG.Forms.FormMainCF();
             FormAnalyse.MdiParent = this;
@@ -158,7 +166,7 @@ namespace VelneRa
             xtraTabbedMdiManager1 = new DevExpress.XtraTabbedMdi.XtraTabbedMdiManager();
 
             // video source: capture interfaces, then the recent files
-            treeListSourceVideo = Tree(DockStyle.Top, Column("Name", 0), Column("Description", 1));
+            treeListSourceVideo = Tree(DockStyle.Top, Column("Name", 0), Column("Description", 1), Column("Source", -1));
             treeListFileVideo = Tree(DockStyle.Fill, Column("Name", 0), Column("FileName", -1), Column("Recent", -1), Column("Id", -1));
             popupContainerControlVideo = new PopupContainerControl { Size = new Size(420, 280) };
             popupContainerControlVideo.Controls.Add(treeListFileVideo);
@@ -195,7 +203,7 @@ namespace VelneRa
             HeadUnitView_barButtonItem = Button("Head unit view", HeadUnitView_barButtonItem_ItemClick);
 
             // injection: adapters, then sources and files
-            treeListInjAdapters = Tree(DockStyle.Fill, Column("Name", 0), Column("Description", 1));
+            treeListInjAdapters = Tree(DockStyle.Fill, Column("Name", 0), Column("Description", 1), Column("Source", -1));
             trackBarControl4 = new TrackBarControl { Dock = DockStyle.Bottom };
             trackBarControl5 = new TrackBarControl { Dock = DockStyle.Bottom };
             popupContainerControl4 = new PopupContainerControl { Size = new Size(360, 240) };

@@ -32,7 +32,7 @@ namespace MJPEG.Forms
         /// the button of the main window then reads Stop.
         /// </summary>
         public unsafe void StartAnalyse(bool Live, bool ChechVideo, bool RecordMJ, bool RecordPcap, bool DisplayVideo, bool StartOfImage,
-            bool KeepLast, string Source, string Format, short Port, string EtherType)
+            bool KeepLast, string Source, string Format, ushort Port, string EtherType)
         {
             if (_Running)
                 return;
@@ -44,7 +44,7 @@ namespace MJPEG.Forms
             _KeepLast = KeepLast;
             _Live = Live;
             _Udp = Format == "UDP";
-            _Port = (ushort)Port;
+            _Port = Port;
             _EtherType = _Udp ? 0 : int.Parse(EtherType.Trim().Replace("0x", "").Replace("0X", ""), NumberStyles.HexNumber);
 
             sbyte* error = stackalloc sbyte[256];
@@ -98,8 +98,8 @@ namespace MJPEG.Forms
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing)
-                stopAnalysis();
+            if (disposing && _Running)
+                StartAction();
             base.Dispose(disposing);
         }
 

@@ -185,7 +185,7 @@ namespace DevExpress.XtraBars
         }
         protected override void ShowCaption(Control link) => link.Controls[0].Text = Caption;
 
-        private static void Show(Control editor, object value)
+        private void Show(Control editor, object value)
         {
             switch (editor)
             {
@@ -193,6 +193,12 @@ namespace DevExpress.XtraBars
                 case CheckBox box: box.Checked = Convert.ToBoolean(value ?? false); break;
                 case NumericUpDown spin: spin.Value = Convert.ToDecimal(value ?? 0); break;
                 case ComboBox combo:
+                    // items added after the editor was made are taken first, so a value set in code shows
+                    if (Edit is RepositoryItemComboBox list && combo.Items.Count != list.Items.Count)
+                    {
+                        combo.Items.Clear();
+                        combo.Items.AddRange(list.Items.ToArray());
+                    }
                     combo.SelectedItem = combo.Items.Cast<object>().FirstOrDefault(i => Equals(i is ImageComboBoxItem image ? image.Value : i, value));
                     break;
                 case TextBox text: text.Text = value?.ToString() ?? ""; break;

@@ -102,7 +102,8 @@ namespace DevExpress.Utils
         {
             var args = new ToolTipControllerGetActiveObjectInfoEventArgs(control, position);
             GetActiveObjectInfo?.Invoke(control, args);
-            if (args.Info != null && args.Info.Text != null)
+            // a hover that comes after the control has left its window (a closed popup) shows nothing
+            if (args.Info != null && args.Info.Text != null && control.TopLevelControl != null)
                 _ToolTip.Show(args.Info.Text, control, position.X + 12, position.Y + 12, 4000);
             return args.Info?.Text;
         }

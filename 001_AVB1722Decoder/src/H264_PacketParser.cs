@@ -202,13 +202,12 @@ partial class H264_PacketParser : WinPcap_Controller
 					if (_ParsedWriteIndex > 0)
 					{
 						*_RIndex = _ParsedWriteIndex - 1;
-						_RParsedCount = _WParsedCount;
 					}
 					else
 					{
 						*_RIndex = 418;
-						_RParsedCount = _WParsedCount;
 					}
+					_RParsedCount = _WParsedCount;
 
 					*_Packet = _ParsedPacketQueue[*_RIndex]._Packet;
 					*_Delay = _ParsedPacketQueue[*_RIndex]._Delay;

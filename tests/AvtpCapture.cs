@@ -164,6 +164,16 @@ static class AvtpCapture
         SDL_PushEvent(&ev);
     }
 
+    /// <summary>A mouse, resize or quit event as SDL reports it; button is the motion's button state.</summary>
+    public static unsafe void Push(SDL_EventType type, byte button = 0, int w = 0, int h = 0)
+    {
+        SDL_Event ev = default;
+        ev.button.type = (byte)type;
+        ev.button.button = button;
+        if (type == SDL_EventType.SDL_VIDEORESIZE) { ev.resize.w = w; ev.resize.h = h; }
+        SDL_PushEvent(&ev);
+    }
+
     public static bool WaitFor(Func<bool> condition, int ms = 15000)
     {
         for (int waited = 0; !condition(); waited += 20)

@@ -30,7 +30,7 @@ public class DecoderTests
     [DllImport("libavutil.so.57")] static extern unsafe int av_opt_get_image_size(void* obj, string name, int flags, int* width, int* height);
 
     [Fact]
-    public void FileStreamIsDecodedAtItsSizeAndEscClosesTheWindowOnceARun()
+    public void FileStreamIsDecodedAtItsSizeAndEscOrTheWindowsCloseClosesItOnceARun()
     {
         string capture = AvtpCapture.WritePcap(AvtpCapture.StreamFrames());
         int closed = 0;
@@ -46,17 +46,72 @@ public class DecoderTests
                 Assert.Equal(5, H264_PacketParser._WParsedCount);
                 Assert.Equal((64, 48), LastPicture(icam));
 
-                AvtpCapture.PressKey(27);
+                if (run == 2)
+                    AvtpCapture.Push(SDL_EventType.SDL_QUIT);
+                else
+                    AvtpCapture.PressKey(27);
                 Assert.True(AvtpCapture.WaitFor(() => closed >= run && H264_PacketParser._WParsedCount == 0));
                 Assert.Equal(run, closed);
             }
         }
         finally
         {
+            // a stop and then a dispose, as the program's close does
             icam.stopICAM2();
+            icam.Dispose();
             ICAM2._WindowClosed -= onClosed;
         }
         Assert.Equal(3, closed);
+    }
+
+    [StructLayout(LayoutKind.Sequential)]
+    struct MallInfo2 { public UIntPtr arena, ordblks, smblks, hblks, hblkhd, usmblks, fsmblks, uordblks, fordblks, keepcost; }
+    [DllImport("libc.so.6")] static extern MallInfo2 mallinfo2();
+    static long NativeInUse() { var m = mallinfo2(); return (long)m.uordblks + (long)m.hblkhd; }
+
+    [Fact]
+    public void EachWindowEventIsHandledOnceADoubleClickAndDragSavesThePictureAndAResizeKeepsOneOverlay()
+    {
+        string bmp = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".bmp");
+        var icam = new ICAM2();
+        try
+        {
+            icam.startICAM2(new ICAM2_Decoder.Device { _FileName = AvtpCapture.WritePcap(AvtpCapture.StreamFrames()) });
+            Assert.True(AvtpCapture.WaitFor(() => H264_PacketParser._RParsedCount == 5));
+            var flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            object player = typeof(ICAM2).GetField("_H264_Player", flags).GetValue(icam);
+            Func<bool> firstClick = () => (bool)player.GetType().GetField("_FirstClick", flags).GetValue(player);
+
+            // a press is handled once, not again at every poll that finds no event
+            AvtpCapture.Push(SDL_EventType.SDL_MOUSEBUTTONDOWN, 1);
+            Assert.True(AvtpCapture.WaitFor(firstClick));
+            for (int i = 0; i < 20; i++, System.Threading.Thread.Sleep(3))
+                Assert.True(firstClick());
+
+            // with a release, a second press and a drag within 400 ms: the save dialog asks for the BMP's name
+            AvtpCapture.Push(SDL_EventType.SDL_MOUSEBUTTONUP, 1);
+            AvtpCapture.Push(SDL_EventType.SDL_MOUSEBUTTONDOWN, 1);
+            AvtpCapture.Push(SDL_EventType.SDL_MOUSEMOTION, 1);
+            AvtpCapture.Push(SDL_EventType.SDL_MOUSEBUTTONUP, 1);
+            System.Windows.Forms.Form dialog = null;
+            Assert.True(AvtpCapture.WaitFor(() => (dialog = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.Visible && f.Modal)) != null));
+            dialog.Invoke((Action)(() => Ui.FileName(bmp)(dialog)));
+            Assert.True(AvtpCapture.WaitFor(() => File.Exists(bmp) && new FileInfo(bmp).Length > 0));
+            System.Threading.Thread.Sleep(200);
+            using (var saved = new System.Drawing.Bitmap(bmp))
+                Assert.Equal(new System.Drawing.Size(64, 48), saved.Size);
+
+            // each resize replaces the overlay instead of adding one
+            long before = NativeInUse();
+            for (int i = 0; i < 30; i++)
+                AvtpCapture.Push(SDL_EventType.SDL_VIDEORESIZE, 0, 800 - i % 2 * 160, 600 - i % 2 * 120);
+            System.Threading.Thread.Sleep(1500);
+            Assert.InRange(NativeInUse() - before, long.MinValue, 4 << 20);
+        }
+        finally
+        {
+            icam.stopICAM2();
+        }
     }
 
     [Fact]

@@ -6,9 +6,29 @@ using Xunit;
 public class FisheyeTests
 {
     [Fact]
-    public unsafe void CorrectionRemapsEachPixelFromWhereTheTablesSay()
+    public void CorrectionRemapsEachPixelFromWhereTheTablesSay()
     {
-        const int width = 8, height = 8, count = width * height;
+        var (x, y, src, dst) = Correct(8, 8);
+
+        // The centre keeps its own colour.
+        Assert.Equal(src.GetPixel(4, 4).ToArgb(), dst.GetPixel(4, 4).ToArgb());
+        // A corner is pulled in: it comes from (2,2), not from itself.
+        Assert.Equal(2, x[0]);
+        Assert.Equal(2, y[0]);
+        Assert.Equal(src.GetPixel(2, 2).ToArgb(), dst.GetPixel(0, 0).ToArgb());
+        bool moved = false;
+        for (int i = 0; i < x.Length; i++)
+            moved |= x[i] != i / 8 || y[i] != i % 8;
+        Assert.True(moved);
+
+        // rows of 5 pixels end in a byte of padding, which each row's first pixel steps over
+        Correct(5, 4);
+    }
+
+    /// <summary>Corrects a bitmap of the size; each pixel must come from where the tables say.</summary>
+    static unsafe (int[] x, int[] y, Bitmap src, Bitmap dst) Correct(int width, int height)
+    {
+        int count = width * height;
         var src = new Bitmap(width, height, PixelFormat.Format24bppRgb);
         var dst = new Bitmap(width, height, PixelFormat.Format24bppRgb);
         for (int row = 0; row < height; row++)
@@ -23,18 +43,8 @@ public class FisheyeTests
             fisheye.picture_Correct(src, dst, width, height, px + count, py + count, count);
         }
 
-        // The centre keeps its own colour.
-        Assert.Equal(src.GetPixel(4, 4).ToArgb(), dst.GetPixel(4, 4).ToArgb());
-        // A corner is pulled in: it comes from (2,2), not from itself.
-        Assert.Equal(2, x[0]);
-        Assert.Equal(2, y[0]);
-        Assert.Equal(src.GetPixel(2, 2).ToArgb(), dst.GetPixel(0, 0).ToArgb());
-        bool moved = false;
         for (int i = 0; i < count; i++)
-        {
             Assert.Equal(src.GetPixel(y[i], x[i]).ToArgb(), dst.GetPixel(i % width, i / width).ToArgb());
-            moved |= x[i] != i / width || y[i] != i % width;
-        }
-        Assert.True(moved);
+        return (x, y, src, dst);
     }
 }

@@ -135,10 +135,11 @@ public class RecordingTests
         }
     }
 
+    static string RecordDirect(params ulong[] durations) => RecordInto(TempFile(".huv"), durations);
+
     /// <summary>Records solid grey pictures straight through OfflineStream.</summary>
-    static unsafe string RecordDirect(params ulong[] durations)
+    static unsafe string RecordInto(string stream, params ulong[] durations)
     {
-        string stream = TempFile(".huv");
         var recording = new OfflineStream(stream);
         IntPtr pixels = Marshal.AllocHGlobal(8 * 4 * 3);
         Marshal.Copy(Enumerable.Repeat((byte)0x80, 8 * 4 * 3).ToArray(), 0, pixels, 8 * 4 * 3);
@@ -179,13 +180,18 @@ public class RecordingTests
     public void IndexRules()
     {
         // a duration above 10000 is stored as 1000
-        var reader = new OfflineStream(RecordDirect(20000, 10000));
+        string read = RecordDirect(20000, 10000);
+        var reader = new OfflineStream(read);
         reader.readOfflineStream();
         short first = 0, second = 0;
         Assert.NotNull(reader.getImage(0, ref first));
         Assert.NotNull(reader.getImage(1, ref second));
         Assert.Equal(1000, first);
         Assert.Equal(10000, second);
+
+        // an index that was read can be written again
+        RecordInto(read, 40);
+        Assert.Equal(2 + 1, File.ReadAllLines(read + ".xls").Length);
 
         // a malformed row drops the whole list, but the rows before it stay counted
         string stream = RecordDirect(40, 40);

@@ -87,14 +87,13 @@ partial class H264_Decoder: ErrorLog
 			void* _AVCodecParser,
 				_AVCodecContext;
 
-			// Null is accepted and ignored, so this may be called on a failed or already destroyed
-			// decoder.
+			// Null is accepted and ignored. The block itself is freed last, so a decoder is
+			// destroyed once.
 			if(_Decoder == null)
 				return;
 
 			// free codec parser
 			_AVCodecParser = _Decoder->_AVCodecParser;
-			// Each pointer is set to null after it is freed, so a second destroy call skips it.
 			if(_AVCodecParser != null)
 			{
 				Module1.av_parser_close(_AVCodecParser);
@@ -109,6 +108,11 @@ partial class H264_Decoder: ErrorLog
 				Module1.av_free(_Decoder->_AVCodecContext);
 				_Decoder->_AVCodecContext = null;
 			}
+
+			// the format context, the frame and the block from createDecoder
+			Module1.avformat_free_context(_Decoder->_AVFormatContext);
+			Module1.av_frame_free(&_Decoder->_AVFrame);
+			Module1.av_free(_Decoder);
 		}
 		catch(Exception e)
 		{

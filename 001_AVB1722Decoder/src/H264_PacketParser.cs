@@ -414,8 +414,8 @@ partial class H264_PacketParser : WinPcap_Controller
 				// ssrc - source identification
 				_Ssrc = Module1.hm(*(uint*)(_Buffer + 8));
 
-				// This field receives the SSRC, not the timestamp read above.
-				_DemuxContext->_Timestamp = (int)_Ssrc;
+				// record timestamp
+				_DemuxContext->_Timestamp = (int)_Timestamp;
 
 				// payload type not match
 				if(_DemuxContext->_PayloadType != _Payload && _StartStop == true)

@@ -79,14 +79,14 @@ namespace CFisheye
                 {
                     // x and y must point one past their last entry. The table is read backward
                     // while the destination walks back from its last pixel, so entry i fills pixel
-                    // i.
+                    // i; from a row's first pixel it steps over the padding that ends the row above.
                     x--;
                     y--;
                     byte* srcPixel = srcBase + (*x * stride + *y * 3);
                     *dstPixel = *srcPixel;
                     dstPixel[1] = srcPixel[1];
                     dstPixel[2] = srcPixel[2];
-                    dstPixel = (byte*)dstPixel - 3;
+                    dstPixel = (byte*)dstPixel - (count % width == 0 ? stride - width * 3 + 3 : 3);
                     count--;
                 }
                 while (count >= 0);

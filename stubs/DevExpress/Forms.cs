@@ -101,7 +101,7 @@ namespace DevExpress.Utils
         internal string ShowFor(Control control, Point position)
         {
             var args = new ToolTipControllerGetActiveObjectInfoEventArgs(control, position);
-            GetActiveObjectInfo?.Invoke(control, args);
+            GetActiveObjectInfo?.Invoke(this, args);
             // a hover that comes after the control has left its window (a closed popup) shows nothing
             if (args.Info != null && args.Info.Text != null && control.TopLevelControl != null)
                 _ToolTip.Show(args.Info.Text, control, position.X + 12, position.Y + 12, 4000);

@@ -61,7 +61,6 @@ namespace AVB1722_Decoder
                             _H264_PacketParser.cleanParsedPacket(&_Index);
                             _Shown = true;
                         }
-                        _ViewContext->sdlevent.type = 0;
                         windowManager();
                     }
                     // a file is shown at the pace it was captured; live input comes at its own
@@ -96,7 +95,6 @@ namespace AVB1722_Decoder
             _ViewContext->overlay_rect.y = 0;
             _ViewContext->overlay_rect.w = _Width;
             _ViewContext->overlay_rect.h = _Height;
-            _IsAllocated = true;
             return _ViewContext->overlay != null;
         }
 

@@ -51,6 +51,7 @@ namespace AVB1722_Decoder
                 _ViewContext = (SDLContext*)Module1.av_malloc(96);
                 if (_ViewContext == null)
                     return;
+                _IsAllocated = true;
 
                 // av_malloc does not zero memory, so the quit flag must be cleared explicitly.
                 _ViewContext->quit = (byte)0;
@@ -119,7 +120,9 @@ namespace AVB1722_Decoder
                 if (_IsAllocated)
                 {
                     // FREE ALL ALLOCATIONS AS THE THREADS, EVENT HANDLERS AND OTHER HAVE BEEN TERMINATED
-                    Module1.av_free(_ViewContext);
+                    // (the lock waits for a window that is still being opened)
+                    lock (Module1._SDLLock)
+                        Module1.av_free(_ViewContext);
                     // The flag is static and shared by every player, and clearing it keeps a
                     // second teardown from freeing the window context again.
                     _IsAllocated = false;
@@ -164,15 +167,14 @@ namespace AVB1722_Decoder
         {
             try
             {
-                // Only one event is polled per call, and nothing is handled once teardown has
-                // begun.
+                // Only one event is polled per call, nothing is handled when none waits, and nothing
+                // once teardown has begun.
                 if (_StartStop)
                 {
                     SDLContext* cc;
 
-                    if (_ViewContext != null)
+                    if (_ViewContext != null && Module1.SDL_PollEvent(&_ViewContext->sdlevent) != 0)
                     {
-                        Module1.SDL_PollEvent(&_ViewContext->sdlevent);
                         switch (_ViewContext->sdlevent.type)
                         {
                             case (SDL_EventType.SDL_KEYDOWN):
@@ -186,20 +188,20 @@ namespace AVB1722_Decoder
                                 }
                             case (SDL_EventType.SDL_QUIT):
                                 {
+                                    this.Dispose();
                                     break;
                                 }
                             case (SDL_EventType.SDL_MOUSEBUTTONUP):
                                 {
-                                    _FirstClick = _SecondClick = false;
+                                    _SecondClick = false;
                                     break;
                                 }
                             case (SDL_EventType.SDL_MOUSEBUTTONDOWN):
                                 {
                                     if (_ViewContext->sdlevent.button.button == 1)
                                     {
-                                        // _SecondClick becomes true only on a left press that
-                                        // follows another left press with no button-up between
-                                        // them, because a release clears both flags.
+                                        // _SecondClick becomes true on the second left press of a
+                                        // double click; a release ends only the second press.
                                         _SecondClick = _FirstClick;
                                         _FirstClick = !_FirstClick;
                                         if (_FirstClick)
@@ -293,10 +295,11 @@ namespace AVB1722_Decoder
                             case (SDL_EventType.SDL_VIDEORESIZE):
                                 {
 
-                                    // The old surface is freed before the new video mode is set.
-                                    // The overlay is then rebuilt at the new size so frames fill
-                                    // the resized window.
+                                    // The old surface and overlay are freed before the new video
+                                    // mode is set. The overlay is then rebuilt at the new size so
+                                    // frames fill the resized window.
                                     Module1.SDL_FreeSurface(_ViewContext->screen);
+                                    Module1.SDL_FreeYUVOverlay(_ViewContext->overlay);
                                     cc = _ViewContext;
                                     _ViewContext->screen = Module1.SDL_SetVideoMode(_ViewContext->sdlevent.resize.w, _ViewContext->sdlevent.resize.h, 0, (uint)(SDL_paramTypes.SDL_HWSURFACE | SDL_paramTypes.SDL_ASYNCBLIT | SDL_paramTypes.SDL_RESIZABLE | SDL_paramTypes.SDL_HWACCEL | SDL_paramTypes.SDL_DOUBLEBUF));
                                     _ViewContext->overlay_rect.w = cc->sdlevent.resize.w;

@@ -229,6 +229,10 @@ namespace AVB1722_Decoder {
                 setError("Error:" + e.StackTrace.Trim() + " Message : " + e.Message.Trim());
                 return null;
             }
+            finally {
+                // the index is closed whatever the read gave, so it can be written again
+                if (_SR != null) _SR.Close();
+            }
         }
         protected void closeExcelFile() {
             try {

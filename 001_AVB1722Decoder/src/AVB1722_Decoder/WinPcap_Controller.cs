@@ -84,7 +84,7 @@ namespace AVB1722_Decoder {
             int old_sec = (int)_OldTS->tv_sec;
                    
             if (sec > old_sec) { 
-                if (_CurrentTS->tv_usec > _OldTS->tv_usec) {
+                if (_CurrentTS->tv_usec >= _OldTS->tv_usec) {
                     _ResTS->tv_sec = (sec - old_sec);
                     _ResTS->tv_usec = (_CurrentTS->tv_usec - _OldTS->tv_usec);
                 }

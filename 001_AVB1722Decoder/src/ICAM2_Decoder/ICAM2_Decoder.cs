@@ -29,6 +29,7 @@ namespace ICAM2_Decoder
             if(_Disposing)
             {
                 stopICAM2();
+                ErrorLog.NewError -= new ErrorLog.ErrorHandler(errorHandler);
             }
         }
 
@@ -41,8 +42,8 @@ namespace ICAM2_Decoder
         ///--- Constructor
         public ICAM2()
         {
-            // Static event: each ICAM2 instance adds its own handler, so every instance writes
-            // each error.
+            // Static event: each ICAM2 instance adds its own handler until it is disposed, so every
+            // such instance writes each error.
             ErrorLog.NewError += new ErrorLog.ErrorHandler(errorHandler);
 
             _StartStop = false;
@@ -140,8 +141,11 @@ namespace ICAM2_Decoder
             unsafe
             {
                 if(_H264_Decoder != null)
-
+                {
                     H264_Decoder.destroyDecoder(_Decoder);
+                    _Decoder = null;
+                    _H264_Decoder = null;
+                }
             }
 
             // _Closed is static, so this checks the player window whatever instance opened it.

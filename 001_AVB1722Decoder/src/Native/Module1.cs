@@ -38,6 +38,7 @@ static unsafe class Module1
     [DllImport(AVUTIL)] public static extern void* av_malloc(nuint _Size);
     [DllImport(AVUTIL)] public static extern void av_free(void* _Memory);
     [DllImport(AVUTIL)] public static extern void* av_frame_alloc();
+    [DllImport(AVUTIL)] public static extern void av_frame_free(void** _Frame);
     /// <summary>FFmpeg 5 registers its codecs by itself.</summary>
     public static void av_register_all() { }
     public static void avcodec_register_all() { }
@@ -51,6 +52,7 @@ static unsafe class Module1
     [DllImport(AVCODEC)] public static extern int avcodec_send_packet(void* _Context, void* _Packet);
     [DllImport(AVCODEC)] public static extern int avcodec_receive_frame(void* _Context, void* _Frame);
     [DllImport(AVFORMAT)] public static extern void* avformat_alloc_context();
+    [DllImport(AVFORMAT)] public static extern void avformat_free_context(void* _Context);
     [DllImport(SWSCALE)] public static extern void* sws_getCachedContext(void* _Context, int _SrcW, int _SrcH, int _SrcFormat,
         int _DstW, int _DstH, int _DstFormat, int _Flags, void* _SrcFilter, void* _DstFilter, double* _Param);
     [DllImport(SWSCALE)] public static extern int sws_scale(void* _Context, byte** _Src, int* _SrcStride, int _SliceY, int _SliceH,
@@ -88,6 +90,7 @@ static unsafe class Module1
     [DllImport(SDL)] public static extern int SDL_SaveBMP_RW(SDL_Surface* _Surface, void* _Destination, int _FreeDestination);
     [DllImport(SDL)] public static extern void SDL_WM_SetCaption(sbyte* _Title, sbyte* _Icon);
     [DllImport(SDL)] public static extern SDL_Overlay* SDL_CreateYUVOverlay(int _Width, int _Height, uint _Format, SDL_Surface* _Display);
+    [DllImport(SDL)] public static extern void SDL_FreeYUVOverlay(SDL_Overlay* _Overlay);
     [DllImport(SDL)] public static extern int SDL_LockYUVOverlay(SDL_Overlay* _Overlay);
     [DllImport(SDL)] public static extern void SDL_UnlockYUVOverlay(SDL_Overlay* _Overlay);
     [DllImport(SDL)] public static extern int SDL_DisplayYUVOverlay(SDL_Overlay* _Overlay, short* _DstRect);

@@ -108,8 +108,10 @@ namespace VelneRa
 			if (openFileDialog1.ShowDialog() == DialogResult.OK) 
 			{
 				Cursor.Current = Cursors.WaitCursor;
-				if (openFileDialog1.OpenFile() != null) 
+				System.IO.Stream opened = openFileDialog1.OpenFile();
+				if (opened != null) 
 				{
+					opened.Close();
 					FileName = openFileDialog1.FileName.ToString();					
 
 					// Keeping the chosen path makes the next Load read this file instead of the

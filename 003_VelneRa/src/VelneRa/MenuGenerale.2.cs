@@ -45,7 +45,7 @@ namespace VelneRa
           if (DumpF != null) { Module1.pcap_dump_close(DumpF); };
           // Stops the stream before the flag is cleared and the object is disposed; the
           // half-second sleep gives the worker time to see the stop before Dispose runs.
-          _ICAM2.stopICAM2();
+          if (_ICAM2!=null) _ICAM2.stopICAM2();
           startICAM2 = false;
           Thread.Sleep(500);
           if (_ICAM2!=null) _ICAM2.Dispose();
@@ -493,9 +493,11 @@ namespace VelneRa
       {
         Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
-        // OpenFile opens a stream that is only tested here and then left unused.
-        if (openFileDialog1.OpenFile() != null)
+        // OpenFile opens a stream that is only tested here and closed at once.
+        Stream opened = openFileDialog1.OpenFile();
+        if (opened != null)
         {
+          opened.Close();
           // File mode, MAC refresh enabled and the pcap button disabled only once a file was
           // actually chosen; cancelling keeps the source and its mode.
           TypeSourceVideo = true;
@@ -564,16 +566,16 @@ namespace VelneRa
       string msg = null; ;
 
       // Get the view at the tooltip's current position.
-      if ((TreeList)sender == treeListSourceVideo && treeListSourceVideo.AllNodesCount > 0)
+      if (e.SelectedControl == treeListSourceVideo && treeListSourceVideo.AllNodesCount > 0)
       {
       }
-      else if ((TreeList)sender == treeListFileInj && treeListFileInj.AllNodesCount > 0)
+      else if (e.SelectedControl == treeListFileInj && treeListFileInj.AllNodesCount > 0)
       {
       }
       else
       {
         info = null; ;
-        Object o = (TreeList)sender;
+        Object o = e.SelectedControl;
         msg = "\nRight click to add files.\n";
         // Specify the information displayed within a tooltip
         info = new ToolTipControlInfo(o, msg);

@@ -562,14 +562,13 @@ namespace VelneRa
                     XtraMessageBox.Show("Select a packet format.", "Video Analyzer ...");
                     return;
                 }
-                // This is a reference comparison between object and string, so it only catches the
-                // empty string when the edit value holds that same string instance.
-                if (barEditItemSourceVideo.EditValue == "")
+                // The values are compared as text, so any empty value is caught.
+                if (barEditItemSourceVideo.EditValue.ToString() == "")
                 {
                     XtraMessageBox.Show("Select Source", "Video Analyzer ...");
                     return;
                 }
-                if (barEditItemFormatVideo.EditValue == "")
+                if (barEditItemFormatVideo.EditValue.ToString() == "")
 				{
                     XtraMessageBox.Show("Select a packet format.", "Video Analyzer ...");
                     return;

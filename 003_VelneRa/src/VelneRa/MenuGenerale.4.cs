@@ -225,7 +225,7 @@ namespace VelneRa
             string File_extension;
             if (TypeSourceVideo == false)
             {
-                if (treeListSourceVideo.AllNodesCount > 0)
+                if (treeListSourceVideo.AllNodesCount > 0 && treeListSourceVideo.FocusedNode != null)
                 {
                     if (treeListSourceVideo.FocusedNode.GetValue("Name").ToString() == "Open file")
                     {
@@ -241,8 +241,10 @@ namespace VelneRa
                             // File mode is set only once a file is chosen.
                             TypeSourceVideo = true;
                             timer1.Start();
-                            if (openFileDialog1.OpenFile() != null)
+                            System.IO.Stream opened = openFileDialog1.OpenFile();
+                            if (opened != null)
                             {
+                                opened.Close();
                                 e.Value = openFileDialog1.FileName.ToString();
                                 barEditItemSourceVideo.EditValue = openFileDialog1.FileName.ToString();
                                 AddToMostRecentFiles(openFileDialog1.FileName, null);
@@ -284,7 +286,7 @@ namespace VelneRa
             else
             {
                 // In file mode the value comes from the focused node of the file list instead.
-                if (treeListFileVideo.AllNodesCount > 0)
+                if (treeListFileVideo.AllNodesCount > 0 && treeListFileVideo.FocusedNode != null)
                 {
                     e.Value = treeListFileVideo.FocusedNode.GetValue("Name").ToString();
                 }

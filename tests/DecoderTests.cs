@@ -82,7 +82,10 @@ public class DecoderTests
             object player = typeof(ICAM2).GetField("_H264_Player", flags).GetValue(icam);
             Func<bool> firstClick = () => (bool)player.GetType().GetField("_FirstClick", flags).GetValue(player);
 
-            // a press is handled once, not again at every poll that finds no event
+            // a click long before does not count; a press is handled once, not again at every poll that finds no event
+            AvtpCapture.Push(SDL_EventType.SDL_MOUSEBUTTONDOWN, 1);
+            AvtpCapture.Push(SDL_EventType.SDL_MOUSEBUTTONUP, 1);
+            System.Threading.Thread.Sleep(600);
             AvtpCapture.Push(SDL_EventType.SDL_MOUSEBUTTONDOWN, 1);
             Assert.True(AvtpCapture.WaitFor(firstClick));
             for (int i = 0; i < 20; i++, System.Threading.Thread.Sleep(3))

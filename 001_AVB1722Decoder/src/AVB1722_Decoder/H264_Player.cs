@@ -201,7 +201,9 @@ namespace AVB1722_Decoder
                                     if (_ViewContext->sdlevent.button.button == 1)
                                     {
                                         // _SecondClick becomes true on the second left press of a
-                                        // double click; a release ends only the second press.
+                                        // double click; a release ends only the second press, and a
+                                        // press over 400 clock units after the first starts over.
+                                        _FirstClick = _FirstClick && ((float)Module1.clock() - (_LastTicks)) <= 400;
                                         _SecondClick = _FirstClick;
                                         _FirstClick = !_FirstClick;
                                         if (_FirstClick)

@@ -89,7 +89,7 @@ static class Ui
     /// <summary>The settings files as the program ships them.</summary>
     public static void ResetSettings()
     {
-        string shipped = Path.Combine(Path.GetDirectoryName(typeof(Ui).Assembly.Location), "../../../../003_VelneRa/Settings");
+        string shipped = Path.Combine(Path.GetDirectoryName(typeof(Ui).Assembly.Location), "../../../../VelneRa/Settings");
         foreach (string file in Directory.GetFiles(shipped))
             File.Copy(file, Path.Combine(Ui.SettingsFolder, Path.GetFileName(file)), true);
     }

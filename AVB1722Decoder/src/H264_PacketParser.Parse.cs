@@ -84,7 +84,7 @@ partial class H264_PacketParser
 
 			timeval _TS = _Frame._Time, _Diff;
 			int _Delay = 0;
-			if (!_First && timeStampDiffernce(&_TS, &_LastTS, &_Diff) == 0)
+			if (!_First && timeStampDifference(&_TS, &_LastTS, &_Diff) == 0)
 				_Delay = (int)(_Diff.tv_sec * 1000 + _Diff.tv_usec / 1000);
 			_First = false;
 			_LastTS = _TS;

@@ -406,13 +406,13 @@ partial class H264_PacketParser : WinPcap_Controller
 				AVStream* _IAVStream;
 
 				// sequence number
-				_Sequence = Module1.hl(*(ushort*)(_Buffer + 2));
+				_Sequence = Module1.ntohs(*(ushort*)(_Buffer + 2));
 
 				// Timestamp
-				_Timestamp = Module1.hm(*(uint*)(_Buffer + 4));
+				_Timestamp = Module1.ntohl(*(uint*)(_Buffer + 4));
 
 				// ssrc - source identification
-				_Ssrc = Module1.hm(*(uint*)(_Buffer + 8));
+				_Ssrc = Module1.ntohl(*(uint*)(_Buffer + 8));
 
 				// record timestamp
 				_DemuxContext->_Timestamp = (int)_Timestamp;
@@ -430,7 +430,7 @@ partial class H264_PacketParser : WinPcap_Controller
 				// extension (RFC 3550); a packet too short for them is rejected below.
 				int _HeaderLength = 12 + 4 * (_Buffer[0] & 0x0F);
 				if ((_Buffer[0] & 0x10) != 0)
-					_HeaderLength += 4 + (_Len >= _HeaderLength + 4 ? 4 * Module1.hl(*(ushort*)(_Buffer + _HeaderLength + 2)) : 0);
+					_HeaderLength += 4 + (_Len >= _HeaderLength + 4 ? 4 * Module1.ntohs(*(ushort*)(_Buffer + _HeaderLength + 2)) : 0);
 				_Len -= _HeaderLength;
 				_Buffer += _HeaderLength;
 

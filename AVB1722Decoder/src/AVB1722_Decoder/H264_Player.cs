@@ -81,7 +81,7 @@ namespace AVB1722_Decoder
 
         }
 
-        private unsafe void hs()
+        private unsafe void stopPlayer()
         {
             Exception e = null;
             try
@@ -335,7 +335,7 @@ namespace AVB1722_Decoder
         {
             if (disposing)
             {
-                hs();
+                stopPlayer();
             }
         }
 

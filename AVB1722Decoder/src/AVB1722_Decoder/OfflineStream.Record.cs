@@ -45,7 +45,7 @@ namespace AVB1722_Decoder {
                 _ExcelContext._Duration = _Duration;
                 _ExcelContext._Size = (UInt64)(_Header.Length + _Width * _Height * 3);
                 _ExcelContext._Offset = _WriteOffset;
-                writeIntoExel(_ExcelContext);
+                writeIntoExcel(_ExcelContext);
                 _SW.Flush();
                 _WriteOffset += _ExcelContext._Size;
             } catch (Exception e) {

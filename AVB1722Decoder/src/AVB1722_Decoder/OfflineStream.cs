@@ -103,7 +103,7 @@ namespace AVB1722_Decoder {
             try {
                 if (!_StartStop) return;
                 if (openStreamFile()) {                     
-                    _ExcelContextList = readExelFile();
+                    _ExcelContextList = readExcelFile();
                 }
             }
             catch (Exception e) {
@@ -151,13 +151,13 @@ namespace AVB1722_Decoder {
                 if (_XLSFileLocation == null)
                     return false;
                 // Overwrites any earlier index and writes it as UTF-16, which must match the
-                // encoding readExelFile uses.
+                // encoding readExcelFile uses.
                 SW = new StreamWriter(_XLSFileLocation, false, Encoding.Unicode);
                 _SW = SW;
                 if (SW == null)
                     return false;
                 DateTime dateTime = DateTime.Now;
-                // The timestamp line and the header are the two lines readExelFile skips before
+                // The timestamp line and the header are the two lines readExcelFile skips before
                 // parsing rows.
                 _SW.WriteLine(dateTime.ToString());
                 _SW.WriteLine(_XLSHeader);
@@ -169,7 +169,7 @@ namespace AVB1722_Decoder {
                 return false;
             }
         }
-        protected void writeIntoExel(ExcelContext _XLSContext) {
+        protected void writeIntoExcel(ExcelContext _XLSContext) {
             try {
                 if (!_ExcelFileOpened)
                     _ExcelFileOpened = createExcelFile();
@@ -182,7 +182,7 @@ namespace AVB1722_Decoder {
                        _ReValue = 1000;
                     else
                        _ReValue = _Duration;
-                    // Writes seven tab-separated fields, the count that readExelFile requires.
+                    // Writes seven tab-separated fields, the count that readExcelFile requires.
                     // Columns 3 and 4 are always 0 and are not read back.
                     _SW.WriteLine(string.Format("{0:D8}\t{1:D8}\t{2:D8}\t{3:D8}\t{4:D8}\t{5:D8}\t{6:D16}", 
                     _XLSContext._Count, _XLSContext._Time, _ReValue, 0, 0, _XLSContext._Size,_XLSContext._Offset));
@@ -193,7 +193,7 @@ namespace AVB1722_Decoder {
                     return;
             }
         }
-        protected List<ExcelContext> readExelFile() {
+        protected List<ExcelContext> readExcelFile() {
             try {
                 if (File.Exists(_XLSFileLocation)) {
                     String[] _ExcelContextParam = new String[7];

@@ -76,8 +76,8 @@ namespace AVB1722_Decoder {
         /// always holds the size of the gap. For example, current 5 s 200 µs and old 3 s 900 µs
         /// give 1 s 999300 µs with flag 0. Swapping them gives the same result with flag 1.
         /// </summary>
-        public static unsafe int timeStampDiffernce(timeval* _CurrentTS,timeval* _OldTS,timeval* _ResTS) {
-            int _Neagtiv = 0;
+        public static unsafe int timeStampDifference(timeval* _CurrentTS,timeval* _OldTS,timeval* _ResTS) {
+            int _Negative = 0;
             // Seconds are cut to int before comparing, so only the low 32 bits of each stamp take
             // part.
             int sec = (int)_CurrentTS->tv_sec;
@@ -102,14 +102,14 @@ namespace AVB1722_Decoder {
                     _ResTS->tv_usec = (us - old_us);
                 }
                 else {
-                    _Neagtiv = 1;
+                    _Negative = 1;
                     _ResTS->tv_usec = (old_us - us);
                 }
             }
             else {
                 // Current is earlier, so subtract in the other direction to keep both parts
                 // non-negative.
-                _Neagtiv = 1;
+                _Negative = 1;
                 if (_CurrentTS->tv_usec > _OldTS->tv_usec){
                     _ResTS->tv_sec = (old_sec - sec - 1);
                     _ResTS->tv_usec = (_OldTS->tv_usec - _CurrentTS->tv_usec +1000000);
@@ -119,7 +119,7 @@ namespace AVB1722_Decoder {
                     _ResTS->tv_usec = (_OldTS->tv_usec - _CurrentTS->tv_usec);
                 }
             }
-            return _Neagtiv;
+            return _Negative;
         }
         private void allocatePacketsMemory() {
             int i = 0;

@@ -54,7 +54,7 @@ namespace ICAM2_Decoder
             if(_WindowClosed != null)_WindowClosed();
         }
 
-        private void hx()
+        private void destroyICAM2()
         {
             stopICAM2();
         }

@@ -4,7 +4,7 @@ using System.Threading;
 
 /// <summary>
 /// The native module: libpcap, FFmpeg 5.1, SDL 1.2 and libc by their C names (Debian's packages),
-/// and the module's own memory, time and byte-order helpers.
+/// and the module's own memory and time helpers.
 /// </summary>
 static unsafe class Module1
 {
@@ -22,10 +22,8 @@ static unsafe class Module1
     public static void _sleep(int _Milliseconds) { Thread.Sleep(_Milliseconds); }
     /// <summary>Milliseconds of a steady clock.</summary>
     public static int clock() { return Environment.TickCount; }
-    /// <summary>16-bit network to host order.</summary>
-    public static ushort hl(ushort _Value) { return (ushort)((_Value >> 8) | (_Value << 8)); }
-    /// <summary>32-bit network to host order.</summary>
-    public static uint hm(uint _Value) { return (uint)System.Net.IPAddress.NetworkToHostOrder((int)_Value); }
+    [DllImport(LIBC)] public static extern ushort ntohs(ushort _NetShort);
+    [DllImport(LIBC)] public static extern uint ntohl(uint _NetLong);
     [DllImport(LIBC)] public static extern int fclose(_iobuf* _File);
     [DllImport(LIBC)] public static extern _iobuf* fopen(string _Path, string _Mode);
     [DllImport(LIBC)] public static extern int fseek(_iobuf* _File, long _Offset, int _Origin);

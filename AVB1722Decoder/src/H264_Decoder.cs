@@ -84,27 +84,22 @@ partial class H264_Decoder: ErrorLog
 	{
 		try
 		{
-			void* _AVCodecParser,
-				_AVCodecContext;
-
 			// Null is accepted and ignored. The block itself is freed last, so a decoder is
 			// destroyed once.
 			if(_Decoder == null)
 				return;
 
 			// free codec parser
-			_AVCodecParser = _Decoder->_AVCodecParser;
-			if(_AVCodecParser != null)
+			if(_Decoder->_AVCodecParser != null)
 			{
-				Module1.av_parser_close(_AVCodecParser);
+				Module1.av_parser_close(_Decoder->_AVCodecParser);
 				_Decoder->_AVCodecParser = null;
 			}
 
 			// last : free codec context
-			_AVCodecContext = _Decoder->_AVCodecContext;
-			if(_AVCodecContext != null)
+			if(_Decoder->_AVCodecContext != null)
 			{
-				Module1.avcodec_close(_AVCodecContext);
+				Module1.avcodec_close(_Decoder->_AVCodecContext);
 				Module1.av_free(_Decoder->_AVCodecContext);
 				_Decoder->_AVCodecContext = null;
 			}

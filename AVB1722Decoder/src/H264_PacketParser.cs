@@ -99,8 +99,6 @@ partial class H264_PacketParser : WinPcap_Controller
 	{
         // Any early return leaves _StartStop unchanged, so getParsedPacket keeps returning false
         // if this parser never started.
-        Exception Err = null;
-
         try
         {
 			_Packets_ReadIndex = 0;           
@@ -128,8 +126,7 @@ partial class H264_PacketParser : WinPcap_Controller
         }
         catch (Exception e)
         {
-            Err = e;
-            setError("Error:" + Err.StackTrace.Trim() + " Message : " + Err.Message.Trim());
+            setError("Error:" + e.StackTrace.Trim() + " Message : " + e.Message.Trim());
         }
 	}
 
@@ -231,8 +228,6 @@ partial class H264_PacketParser : WinPcap_Controller
 	/// <param name="_RIndex"></param>
 	public unsafe void cleanParsedPacket(int* _RIndex)
 	{
-		Exception Err = null;
-
 		try
 		{
 			// Only clears while unread data remains and the parser is running; the index wraps at
@@ -249,8 +244,7 @@ partial class H264_PacketParser : WinPcap_Controller
 		}
 		catch(Exception e)
 		{
-			Err = e;
-			setError("Error:" + Err.StackTrace.Trim() + " Message : " + Err.Message.Trim());
+			setError("Error:" + e.StackTrace.Trim() + " Message : " + e.Message.Trim());
 		}
 	}
 
@@ -271,8 +265,6 @@ partial class H264_PacketParser : WinPcap_Controller
 	/// </summary>
 	public void stopParser()
 	{
-        Exception Err = null;
-
         try
         {
             // stop
@@ -290,8 +282,7 @@ partial class H264_PacketParser : WinPcap_Controller
         }
         catch (Exception e)
         {
-            Err = e;
-            setError("Error:" + Err.StackTrace.Trim() + " Message : " + Err.Message.Trim());
+            setError("Error:" + e.StackTrace.Trim() + " Message : " + e.Message.Trim());
         }
 	}
 
@@ -303,19 +294,16 @@ partial class H264_PacketParser : WinPcap_Controller
 	/// </summary>
 	private void allocateMemory()
 	{
-		Exception Err = null;
-
         try
         {
 			// Creates one slot per ring entry; the count must match the 418 wrap used for the
 			// indexes.
-			for (int _i = 0; _i < 419; ++_i)
+			for (int _i = 0; _i < _ParsedPacketQueue.Length; ++_i)
 				_ParsedPacketQueue[_i] = new ParsedPacketQueue();
         }
         catch (Exception e)
         {
-            Err = e;
-            setError("Error:" + Err.StackTrace.Trim() + " Message : " + Err.Message.Trim());
+            setError("Error:" + e.StackTrace.Trim() + " Message : " + e.Message.Trim());
         }
 	}
 
@@ -326,32 +314,21 @@ partial class H264_PacketParser : WinPcap_Controller
 	{   
 		int _i;
 
-        Exception Err = null;
-		WinPcap_Controller.PacketQueue[] _PacketQueue = null;
-		ParsedPacketQueue[] _ParsedPacketQueue = null;
-		WinPcap_Controller.PacketQueue _IPacketQueue;
-		ParsedPacketQueue _IParsedPacketQueue = null;
-
         try
         {
-			_ParsedPacketQueue = H264_PacketParser._ParsedPacketQueue;
 			for (int _idx = 0; _idx < _ParsedPacketQueue.Length; ++_idx)
 			{
-				_IParsedPacketQueue = (ParsedPacketQueue)_ParsedPacketQueue.GetValue(_idx);
-				_IParsedPacketQueue.Clear();
+				_ParsedPacketQueue[_idx].Clear();
 			}
 
-			_PacketQueue = WinPcap_Controller._PacketQueue;
 			for (_i = 0; _i < _PacketQueue.Length; ++_i)
 			{
-				_IPacketQueue = (WinPcap_Controller.PacketQueue)_PacketQueue.GetValue(_i);
-				_IPacketQueue.Clear();
+				_PacketQueue[_i].Clear();
 			}
         }
         catch (Exception e)
         {
-            Err = e;
-            setError("Error:" + Err.StackTrace.Trim() + " Message : " + Err.Message.Trim());
+            setError("Error:" + e.StackTrace.Trim() + " Message : " + e.Message.Trim());
 			// On failure the flag is set to false; it is never set back to true here.
 			_MemoryCleaned = false;
 
@@ -366,7 +343,6 @@ partial class H264_PacketParser : WinPcap_Controller
 							int _Len)
 	{
 		int _Result = 0;
-		Exception Err = null;
 
 		try
 		{
@@ -377,11 +353,11 @@ partial class H264_PacketParser : WinPcap_Controller
 			// flags
 
 			// v = version
-			if ((byte)(_Buffer[0] & 0xc0) != (0x2 << 6) && _StartStop == true)
+			if ((_Buffer[0] & 0xc0) != (0x2 << 6) && _StartStop == true)
 				return -1;	
 
 			// pt 
-			byte* _PT = (byte*)_Buffer + 1;
+			byte* _PT = _Buffer + 1;
 
 			// Payload values 200 to 204 are rejected here.
 			if (_PT[0] >= 200 &&
@@ -392,7 +368,7 @@ partial class H264_PacketParser : WinPcap_Controller
 			byte _C = _PT[0];
 			// The low 7 bits are the payload type; the top bit sets _x, which is not used further
 			// on.
-			int _Payload = (int)(_C & 0x7F);
+			int _Payload = _C & 0x7F;
 
 			// x flag
 			int _x = 0;
@@ -447,8 +423,7 @@ partial class H264_PacketParser : WinPcap_Controller
 		}
 		catch(Exception e)
 		{
-			Err = e;
-			setError("Error:" + Err.StackTrace.Trim() + " Message : " + Err.Message.Trim());
+			setError("Error:" + e.StackTrace.Trim() + " Message : " + e.Message.Trim());
             return -1;
 		}
 	}

@@ -69,9 +69,9 @@ namespace CFisheye
             BitmapData srcData = src.LockBits(rect, ImageLockMode.ReadOnly, pixelFormat);
             BitmapData dstData = dst.LockBits(rect, ImageLockMode.WriteOnly, pixelFormat);
             int stride = srcData.Stride;
-            byte* srcBase = (byte*)((void*)srcData.Scan0);
+            byte* srcBase = (byte*)srcData.Scan0;
             // Three bytes per pixel and the source stride are assumed for both bitmaps.
-            byte* dstPixel = (byte*)((byte*)((void*)dstData.Scan0) + ((height - 1) * stride + width * 3 - 3));
+            byte* dstPixel = (byte*)dstData.Scan0 + ((height - 1) * stride + width * 3 - 3);
             count--;
             if (count >= 0)
             {
@@ -86,7 +86,7 @@ namespace CFisheye
                     *dstPixel = *srcPixel;
                     dstPixel[1] = srcPixel[1];
                     dstPixel[2] = srcPixel[2];
-                    dstPixel = (byte*)dstPixel - (count % width == 0 ? stride - width * 3 + 3 : 3);
+                    dstPixel = dstPixel - (count % width == 0 ? stride - width * 3 + 3 : 3);
                     count--;
                 }
                 while (count >= 0);
@@ -101,10 +101,9 @@ namespace CFisheye
         {
             if (disposing)
             {
-                System.ComponentModel.Container container = components;
-                if (container != null)
+                if (components != null)
                 {
-                    container.Dispose();
+                    components.Dispose();
                 }
             }
         }

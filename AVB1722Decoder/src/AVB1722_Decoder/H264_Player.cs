@@ -54,7 +54,7 @@ namespace AVB1722_Decoder
                 _IsAllocated = true;
 
                 // av_malloc does not zero memory, so the quit flag must be cleared explicitly.
-                _ViewContext->quit = (byte)0;
+                _ViewContext->quit = 0;
                 _ReadIndex = 0;
                 _FPS = 0;
                 _LastTicks = 0.0f;
@@ -171,8 +171,6 @@ namespace AVB1722_Decoder
                 // once teardown has begun.
                 if (_StartStop)
                 {
-                    SDLContext* cc;
-
                     if (_ViewContext != null && Module1.SDL_PollEvent(&_ViewContext->sdlevent) != 0)
                     {
                         switch (_ViewContext->sdlevent.type)
@@ -203,7 +201,7 @@ namespace AVB1722_Decoder
                                         // _SecondClick becomes true on the second left press of a
                                         // double click; a release ends only the second press, and a
                                         // press over 400 clock units after the first starts over.
-                                        _FirstClick = _FirstClick && ((float)Module1.clock() - (_LastTicks)) <= 400;
+                                        _FirstClick = _FirstClick && (Module1.clock() - _LastTicks) <= 400;
                                         _SecondClick = _FirstClick;
                                         _FirstClick = !_FirstClick;
                                         if (_FirstClick)
@@ -229,7 +227,7 @@ namespace AVB1722_Decoder
                                                 // within 400 clock units of the first press; after
                                                 // that both flags are cleared and the gesture starts
                                                 // over.
-                                                if (((float)Module1.clock() - (_LastTicks)) > 400)
+                                                if ((Module1.clock() - _LastTicks) > 400)
                                                 {
                                                     _FirstClick = _SecondClick = false;
                                                 }
@@ -302,12 +300,10 @@ namespace AVB1722_Decoder
                                     // frames fill the resized window.
                                     Module1.SDL_FreeSurface(_ViewContext->screen);
                                     Module1.SDL_FreeYUVOverlay(_ViewContext->overlay);
-                                    cc = _ViewContext;
                                     _ViewContext->screen = Module1.SDL_SetVideoMode(_ViewContext->sdlevent.resize.w, _ViewContext->sdlevent.resize.h, 0, (uint)(SDL_paramTypes.SDL_HWSURFACE | SDL_paramTypes.SDL_ASYNCBLIT | SDL_paramTypes.SDL_RESIZABLE | SDL_paramTypes.SDL_HWACCEL | SDL_paramTypes.SDL_DOUBLEBUF));
-                                    _ViewContext->overlay_rect.w = cc->sdlevent.resize.w;
-                                    _ViewContext->overlay_rect.h = cc->sdlevent.resize.h;
-                                    cc = _ViewContext;
-                                    _ViewContext->overlay = Module1.SDL_CreateYUVOverlay(cc->sdlevent.resize.w, cc->sdlevent.resize.h, (uint)SDLPixelFormat.SDL_YV12_OVERLAY, cc->screen);
+                                    _ViewContext->overlay_rect.w = _ViewContext->sdlevent.resize.w;
+                                    _ViewContext->overlay_rect.h = _ViewContext->sdlevent.resize.h;
+                                    _ViewContext->overlay = Module1.SDL_CreateYUVOverlay(_ViewContext->sdlevent.resize.w, _ViewContext->sdlevent.resize.h, (uint)SDLPixelFormat.SDL_YV12_OVERLAY, _ViewContext->screen);
                                     break;
                                 }
 

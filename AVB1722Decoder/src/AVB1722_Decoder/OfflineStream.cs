@@ -120,7 +120,7 @@ namespace AVB1722_Decoder {
                 Bitmap _Frame = new Bitmap(_Width, _Height);
                 Rectangle rec = new Rectangle(0, 0, _Width, _Height);
                 BitmapData locbit = _Frame.LockBits(rec, ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
-                byte* buff = (byte*)(void*)locbit.Scan0;
+                byte* buff = (byte*)locbit.Scan0;
                 // The PPM's rows are 3 * _Width bytes; each lands at its stride, which is rounded
                 // up to 4 bytes. For example, 2x2 pixels give rows of 6 bytes at a stride of 8.
                 UInt64 _Row = (UInt64)_Width * 3;
@@ -145,16 +145,13 @@ namespace AVB1722_Decoder {
         }
         [return: MarshalAs(UnmanagedType.U1)]
         protected bool createExcelFile() {
-            Exception e = null;
-            StreamWriter SW;
             try {
                 if (_XLSFileLocation == null)
                     return false;
                 // Overwrites any earlier index and writes it as UTF-16, which must match the
                 // encoding readExcelFile uses.
-                SW = new StreamWriter(_XLSFileLocation, false, Encoding.Unicode);
-                _SW = SW;
-                if (SW == null)
+                _SW = new StreamWriter(_XLSFileLocation, false, Encoding.Unicode);
+                if (_SW == null)
                     return false;
                 DateTime dateTime = DateTime.Now;
                 // The timestamp line and the header are the two lines readExcelFile skips before
@@ -163,8 +160,7 @@ namespace AVB1722_Decoder {
                 _SW.WriteLine(_XLSHeader);
                 return true;
             }
-            catch (Exception ex) {
-                e = ex;
+            catch (Exception e) {
                 setError("Error:" + e.StackTrace.Trim() + " Message : " + e.Message.Trim());
                 return false;
             }
@@ -198,9 +194,8 @@ namespace AVB1722_Decoder {
                 if (File.Exists(_XLSFileLocation)) {
                     String[] _ExcelContextParam = new String[7];
                     _ImageCounter = 0;
-                    StreamReader SR = new StreamReader(_XLSFileLocation, Encoding.Unicode);
-                    _SR = SR;
-                    if (SR != null) {
+                    _SR = new StreamReader(_XLSFileLocation, Encoding.Unicode);
+                    if (_SR != null) {
                         List<ExcelContext> _ExcelContextList = new List<ExcelContext>();
                         // Skips the timestamp line and the header written by createExcelFile.
                         _SR.ReadLine();
@@ -236,9 +231,8 @@ namespace AVB1722_Decoder {
         }
         protected void closeExcelFile() {
             try {
-                StreamWriter _SW1 = _SW;
-                if (_SW1 != null) {
-                    _SW1.Close();
+                if (_SW != null) {
+                    _SW.Close();
                     _ExcelFileOpened = false;
                 }
             }

@@ -17,10 +17,9 @@ namespace AVB1722_Decoder {
             public int _DataLength;
             public int _TS;
             public unsafe void Clear() {
-                byte* b = _Data;
                 // A buffer is freed only when it is non-null and has a positive length.
-                if ((b != null) && (_DataLength > 0))
-                    Module1.delete(b);
+                if ((_Data != null) && (_DataLength > 0))
+                    Module1.delete(_Data);
                 _DataLength = 0;
                 _TS = 0;
             }
@@ -34,8 +33,7 @@ namespace AVB1722_Decoder {
         public static long _WPacketCount = 0;
         public static long _RPacketCount = 0;
         /// <summary>
-        /// Shared by every controller instance; its length must match the loop bound in
-        /// allocatePacketsMemory.
+        /// Shared by every controller instance.
         /// </summary>
         public static PacketQueue[] _PacketQueue = new PacketQueue[68894];
         
@@ -49,7 +47,6 @@ namespace AVB1722_Decoder {
         public void Dispose() { }
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool closeAdapter() {
-            Exception e = null;
             try {
                 _StartStop = false;
                 if (_AdHandle != null) {
@@ -61,8 +58,7 @@ namespace AVB1722_Decoder {
                 _PacketWriteIndex = 0;
                 _WPacketCount = 0;
                 _RPacketCount = 0;
-            } catch (Exception ex) {
-                e = ex;
+            } catch (Exception e) {
                 setError("Error:" + e.StackTrace.Trim() + " Message : " + e.Message.Trim());
                 return false;
             }
@@ -126,9 +122,9 @@ namespace AVB1722_Decoder {
             do {
                 // Every slot is filled, so later code can use any index up to the array length
                 // without a null check.
-                _PacketQueue[i] = new PacketQueue(1522,0);
+                _PacketQueue[i] = new PacketQueue(_PacketSize, 0);
                 i += 1;
-            } while (i < 0x10D1E);
+            } while (i < _PacketQueue.Length);
         }
         private unsafe Device newEmptyDevice() {
             Device _Dev = new Device();

@@ -129,7 +129,7 @@ namespace ICAM2_Decoder
             {
                 // The path is cleared before the player is disposed.
                 _H264_Player._OfflineFilePath = null;
-                ((IDisposable)_H264_Player).Dispose();
+                _H264_Player.Dispose();
             }
 
             // Once stopped, this instance no longer hears the player's closes.

@@ -646,11 +646,8 @@ public class LectureXML
 
         /// <summary>
         /// Copies a block of unmanaged settings into the active Config elements of the file given
-        /// by ConfigFile, and writes the path exactly as passed. ConfigSetting must point to at
-        /// least 60 readable bytes (the last int is read at offset 56) and must stay valid for the
-        /// whole call. Fields are read at fixed byte offsets: an int at 0, single bytes at 4, 5 and
-        /// 6, then ints every 4 bytes from 8 through 56. If the struct layout changes, these
-        /// offsets must change with it.
+        /// by ConfigFile, and writes the path exactly as passed. ConfigSetting must stay valid for
+        /// the whole call. The RST_* bytes are written as numbers and the unsigned fields as ints.
         /// </summary>
         public static unsafe void Set_ConfigFrame(_CF_Config_fram_SETTINGS* ConfigSetting, string ConfigFile)
         {
@@ -689,8 +686,7 @@ public class LectureXML
                             if (node1.LocalName.ToString().Equals("SYNC_FRAME_CYCLES"))
                             {
                                 int ConfigSetting_SYNC_FRAME_CYCLES;
-                                // Offset 0 is read as a 4-byte int.
-                                ConfigSetting_SYNC_FRAME_CYCLES = *((int*)ConfigSetting);
+                                ConfigSetting_SYNC_FRAME_CYCLES = ConfigSetting->SYNC_FRAME_CYCLES;
                                 node1.InnerText = ConfigSetting_SYNC_FRAME_CYCLES.ToString();
                                  // The file is saved once for each matched child, so a Config
                                  // element with N known children is written N times in one call.
@@ -701,102 +697,94 @@ public class LectureXML
                             if (node1.LocalName.ToString().Equals("RST_SYS"))
                             {
                                 byte ConfigSetting_RST_SYS;
-                                // A single byte at offset 4 is written as its decimal value, for
-                                // example 1 becomes "1", and not as "True" or "False".
-                                ConfigSetting_RST_SYS=*(byte*)(((long)ConfigSetting) + 4);
-                                byte bool_ConfigSetting_RST_SYS = ConfigSetting_RST_SYS;
-                                node1.InnerText = bool_ConfigSetting_RST_SYS.ToString();
+                                // The byte is written as its decimal value, for example 1
+                                // becomes "1", and not as "True" or "False".
+                                ConfigSetting_RST_SYS=ConfigSetting->RST_SYS;
+                                node1.InnerText = ConfigSetting_RST_SYS.ToString();
                                 document.Save(ConfigFile);
                             }
                             if (node1.LocalName.ToString().Equals("RST_STAT"))
                             {
                                 byte ConfigSetting_RST_STAT;
-                                // A single byte at offset 5.
-                                ConfigSetting_RST_STAT = *(byte*)(((long)ConfigSetting) + 5);
-                                byte bool_ConfigSetting_RST_STAT = ConfigSetting_RST_STAT;
-                                node1.InnerText = bool_ConfigSetting_RST_STAT.ToString();
+                                ConfigSetting_RST_STAT = ConfigSetting->RST_STAT;
+                                node1.InnerText = ConfigSetting_RST_STAT.ToString();
                                 document.Save(ConfigFile);
                             }
                             if (node1.LocalName.ToString().Equals("RST_SALSA"))
                             {
                                 byte ConfigSetting_RST_SALSA;
-                                // A single byte at offset 6. Offset 7 is never read, and the next
-                                // int starts at 8.
-                                ConfigSetting_RST_SALSA = *(byte*)(((long)ConfigSetting) + 6);
-                                byte bool_ConfigSetting_RST_SALSA = ConfigSetting_RST_SALSA;
-                                node1.InnerText = bool_ConfigSetting_RST_SALSA.ToString();
+                                ConfigSetting_RST_SALSA = ConfigSetting->RST_SALSA;
+                                node1.InnerText = ConfigSetting_RST_SALSA.ToString();
                                     document.Save(ConfigFile);
                                 
                             }
                             if (node1.LocalName.ToString().Equals("WIDTH"))
                             {
                                 int ConfigSetting_WIDTH;
-                                // Ints start at offset 8 and step by 4: WIDTH is at 8, HEIGHT at
-                                // 12, and so on up to USER1 at 56.
-                                ConfigSetting_WIDTH = *(int*)(((long)ConfigSetting) + 8);
+                                ConfigSetting_WIDTH = ConfigSetting->WIDTH;
                                 node1.InnerText = ConfigSetting_WIDTH.ToString();
                                 document.Save(ConfigFile);
                             }
                             if (node1.LocalName.ToString().Equals("HEIGHT"))
                             {
                                 int ConfigSetting_HEIGHT;
-                                ConfigSetting_HEIGHT = *(int*)(((long)ConfigSetting) + 12);
+                                ConfigSetting_HEIGHT = ConfigSetting->HEIGHT;
                                 node1.InnerText = ConfigSetting_HEIGHT.ToString();
                                 document.Save(ConfigFile);
                             }
                             if (node1.LocalName.ToString().Equals("CLK_SRC"))
                             {
                                 int ConfigSetting_CLK_SRC;
-                                ConfigSetting_CLK_SRC = *(int*)(((long)ConfigSetting) + 16);
+                                ConfigSetting_CLK_SRC = ConfigSetting->CLK_SRC;
                                 node1.InnerText = ConfigSetting_CLK_SRC.ToString();
                                 document.Save(ConfigFile);
                             }
                             if (node1.LocalName.ToString().Equals("CLK_M"))
                             {
                                 int ConfigSetting_CLK_M;
-                                ConfigSetting_CLK_M = *(int*)(((long)ConfigSetting) + 20);
+                                ConfigSetting_CLK_M = ConfigSetting->CLK_M;
                                 node1.InnerText = ConfigSetting_CLK_M.ToString();
                                 document.Save(ConfigFile);
                             }
                             if (node1.LocalName.ToString().Equals("CLK_D"))
                             {
                                 int ConfigSetting_CLK_D;
-                                ConfigSetting_CLK_D = *(int*)(((long)ConfigSetting) + 24);
+                                ConfigSetting_CLK_D = ConfigSetting->CLK_D;
                                 node1.InnerText = ConfigSetting_CLK_D.ToString();
                                 document.Save(ConfigFile);
                             }
                             if (node1.LocalName.ToString().Equals("H_FP"))
                             {
                                 int ConfigSetting_H_FP;
-                                ConfigSetting_H_FP = *(int*)(((long)ConfigSetting) + 28);
+                                ConfigSetting_H_FP = (int)ConfigSetting->H_FP;
                                 node1.InnerText = ConfigSetting_H_FP.ToString();
                                 document.Save(ConfigFile);
                             }
                             if (node1.LocalName.ToString().Equals("H_PW"))
                             {
                                 int ConfigSetting_H_PW;
-                                ConfigSetting_H_PW = *(int*)(((long)ConfigSetting) + 32);
+                                ConfigSetting_H_PW = (int)ConfigSetting->H_PW;
                                 node1.InnerText = ConfigSetting_H_PW.ToString();
                                 document.Save(ConfigFile);
                             }
                             if (node1.LocalName.ToString().Equals("H_BP"))
                             {
                                 int ConfigSetting_H_BP;
-                                ConfigSetting_H_BP = *(int*)(((long)ConfigSetting) + 36);
+                                ConfigSetting_H_BP = (int)ConfigSetting->H_BP;
                                 node1.InnerText = ConfigSetting_H_BP.ToString();
                                 document.Save(ConfigFile);
                             }
                             if (node1.LocalName.ToString().Equals("V_FP"))
                             {
                                 int ConfigSetting_V_FP;
-                                ConfigSetting_V_FP = *(int*)(((long)ConfigSetting) + 40);
+                                ConfigSetting_V_FP = (int)ConfigSetting->V_FP;
                                 node1.InnerText = ConfigSetting_V_FP.ToString();
                                 document.Save(ConfigFile);
                             }
                             if (node1.LocalName.ToString().Equals("V_PW"))
                             {
                                 int ConfigSetting_V_PW;
-                                ConfigSetting_V_PW = *(int*)(((long)ConfigSetting) + 44);
+                                ConfigSetting_V_PW = (int)ConfigSetting->V_PW;
                                 node1.InnerText = ConfigSetting_V_PW.ToString();
                                 document.Save(ConfigFile);
                             }
@@ -804,7 +792,7 @@ public class LectureXML
                             if (node1.LocalName.ToString().Equals("V_BP"))
                             {
                                 int ConfigSetting_V_BP;
-                                ConfigSetting_V_BP = *(int*)(((long)ConfigSetting) + 48);
+                                ConfigSetting_V_BP = (int)ConfigSetting->V_BP;
                                 node1.InnerText = ConfigSetting_V_BP.ToString();
                                 document.Save(ConfigFile);
                             }
@@ -812,25 +800,24 @@ public class LectureXML
                             if (node1.LocalName.ToString().Equals("USER0"))
                             {
                                 int ConfigSetting_USER0;
-                                ConfigSetting_USER0 = *(int*)(((long)ConfigSetting) + 52);
+                                ConfigSetting_USER0 = (int)ConfigSetting->USER0;
                                 node1.InnerText = ConfigSetting_USER0.ToString();
                                 document.Save(ConfigFile);
                             }
                             if (node1.LocalName.ToString().Equals("USER1"))
                             {
                                 int ConfigSetting_USER1;
-                                ConfigSetting_USER1 = *(int*)(((long)ConfigSetting) + 56);
+                                ConfigSetting_USER1 = (int)ConfigSetting->USER1;
                                 node1.InnerText = ConfigSetting_USER1.ToString();
                                 document.Save(ConfigFile);
                             }
                             if (node1.LocalName.ToString().Equals("ConvertFile"))
                             {
                                 byte ConfigSetting_ConvertFile;
-                                // ConvertFile reads the byte at offset 4, the same offset as
-                                // RST_SYS, so these two elements receive the same value.
-                                ConfigSetting_ConvertFile = *(byte*)(((long)ConfigSetting) + 4);
-                                byte bool_ConfigSetting_ConvertFile = ConfigSetting_ConvertFile;
-                                node1.InnerText = bool_ConfigSetting_ConvertFile.ToString();
+                                // ConvertFile takes RST_SYS, so these two elements receive the
+                                // same value.
+                                ConfigSetting_ConvertFile = ConfigSetting->RST_SYS;
+                                node1.InnerText = ConfigSetting_ConvertFile.ToString();
                                 document.Save(ConfigFile);
                             }
                         }
@@ -850,8 +837,7 @@ public class LectureXML
         }
         /// <summary>
         /// Same mapping as the overload above, but the file is always ConfigFrame.xml in the
-        /// settings folder. The same pointer size and lifetime rules apply: at least 60 bytes,
-        /// valid for the whole call.
+        /// settings folder. The same lifetime rule applies: valid for the whole call.
         /// </summary>
         public static unsafe void Set_ConfigFrame(_CF_Config_fram_SETTINGS* ConfigSetting)
         {
@@ -887,104 +873,101 @@ public class LectureXML
                             if (node1.LocalName.ToString().Equals("SYNC_FRAME_CYCLES"))
                             {
                                 int ConfigSetting_SYNC_FRAME_CYCLES;
-                                // Int at offset 0. The other offsets mirror the first overload and
-                                // must be kept in step with it.
-                                ConfigSetting_SYNC_FRAME_CYCLES = *((int*)ConfigSetting);
+                                // The fields mirror the first overload and must be kept in
+                                // step with it.
+                                ConfigSetting_SYNC_FRAME_CYCLES = ConfigSetting->SYNC_FRAME_CYCLES;
                                 node1.InnerText = ConfigSetting_SYNC_FRAME_CYCLES.ToString();
                                 document.Save(Module1.Get_settingsFile()+"\\ConfigFrame.xml");
                             }
                             if (node1.LocalName.ToString().Equals("RST_SYS"))
                             {
                                 byte ConfigSetting_RST_SYS;
-                                ConfigSetting_RST_SYS = *(byte*)(((long)ConfigSetting) + 4);
-                                byte bool_ConfigSetting_RST_SYS = ConfigSetting_RST_SYS;
-                                node1.InnerText = bool_ConfigSetting_RST_SYS.ToString();
+                                ConfigSetting_RST_SYS = ConfigSetting->RST_SYS;
+                                node1.InnerText = ConfigSetting_RST_SYS.ToString();
                                 document.Save(Module1.Get_settingsFile()+"\\ConfigFrame.xml");
                             }
                             if (node1.LocalName.ToString().Equals("RST_STAT"))
                             {
                                 byte ConfigSetting_RST_STAT;
-                                ConfigSetting_RST_STAT = *(byte*)(((long)ConfigSetting) + 5);
-                                byte bool_ConfigSetting_RST_STAT = ConfigSetting_RST_STAT;
-                                node1.InnerText = bool_ConfigSetting_RST_STAT.ToString();
+                                ConfigSetting_RST_STAT = ConfigSetting->RST_STAT;
+                                node1.InnerText = ConfigSetting_RST_STAT.ToString();
                                 document.Save(Module1.Get_settingsFile()+"\\ConfigFrame.xml");
                             }
                             if (node1.LocalName.ToString().Equals("RST_SALSA"))
                             {
                                 byte ConfigSetting_RST_SALSA;
-                                ConfigSetting_RST_SALSA = *(byte*)(((long)ConfigSetting) + 6);
-                                byte bool_ConfigSetting_RST_SALSA = ConfigSetting_RST_SALSA;
-                                node1.InnerText = bool_ConfigSetting_RST_SALSA.ToString();
+                                ConfigSetting_RST_SALSA = ConfigSetting->RST_SALSA;
+                                node1.InnerText = ConfigSetting_RST_SALSA.ToString();
                                 document.Save(Module1.Get_settingsFile()+"\\ConfigFrame.xml");
 
                             }
                             if (node1.LocalName.ToString().Equals("WIDTH"))
                             {
                                 int ConfigSetting_WIDTH;
-                                ConfigSetting_WIDTH = *(int*)(((long)ConfigSetting) + 8);
+                                ConfigSetting_WIDTH = ConfigSetting->WIDTH;
                                 node1.InnerText = ConfigSetting_WIDTH.ToString();
                                 document.Save(Module1.Get_settingsFile()+"\\ConfigFrame.xml");
                             }
                             if (node1.LocalName.ToString().Equals("HEIGHT"))
                             {
                                 int ConfigSetting_HEIGHT;
-                                ConfigSetting_HEIGHT = *(int*)(((long)ConfigSetting) + 12);
+                                ConfigSetting_HEIGHT = ConfigSetting->HEIGHT;
                                 node1.InnerText = ConfigSetting_HEIGHT.ToString();
                                 document.Save(Module1.Get_settingsFile()+"\\ConfigFrame.xml");
                             }
                             if (node1.LocalName.ToString().Equals("CLK_SRC"))
                             {
                                 int ConfigSetting_CLK_SRC;
-                                ConfigSetting_CLK_SRC = *(int*)(((long)ConfigSetting) + 16);
+                                ConfigSetting_CLK_SRC = ConfigSetting->CLK_SRC;
                                 node1.InnerText = ConfigSetting_CLK_SRC.ToString();
                                 document.Save(Module1.Get_settingsFile()+"\\ConfigFrame.xml");
                             }
                             if (node1.LocalName.ToString().Equals("CLK_M"))
                             {
                                 int ConfigSetting_CLK_M;
-                                ConfigSetting_CLK_M = *(int*)(((long)ConfigSetting) + 20);
+                                ConfigSetting_CLK_M = ConfigSetting->CLK_M;
                                 node1.InnerText = ConfigSetting_CLK_M.ToString();
                                 document.Save(Module1.Get_settingsFile()+"\\ConfigFrame.xml");
                             }
                             if (node1.LocalName.ToString().Equals("CLK_D"))
                             {
                                 int ConfigSetting_CLK_D;
-                                ConfigSetting_CLK_D = *(int*)(((long)ConfigSetting) + 24);
+                                ConfigSetting_CLK_D = ConfigSetting->CLK_D;
                                 node1.InnerText = ConfigSetting_CLK_D.ToString();
                                 document.Save(Module1.Get_settingsFile()+"\\ConfigFrame.xml");
                             }
                             if (node1.LocalName.ToString().Equals("H_FP"))
                             {
                                 int ConfigSetting_H_FP;
-                                ConfigSetting_H_FP = *(int*)(((long)ConfigSetting) + 28);
+                                ConfigSetting_H_FP = (int)ConfigSetting->H_FP;
                                 node1.InnerText = ConfigSetting_H_FP.ToString();
                                 document.Save(Module1.Get_settingsFile()+"\\ConfigFrame.xml");
                             }
                             if (node1.LocalName.ToString().Equals("H_PW"))
                             {
                                 int ConfigSetting_H_PW;
-                                ConfigSetting_H_PW = *(int*)(((long)ConfigSetting) + 32);
+                                ConfigSetting_H_PW = (int)ConfigSetting->H_PW;
                                 node1.InnerText = ConfigSetting_H_PW.ToString();
                                 document.Save(Module1.Get_settingsFile()+"\\ConfigFrame.xml");
                             }
                             if (node1.LocalName.ToString().Equals("H_BP"))
                             {
                                 int ConfigSetting_H_BP;
-                                ConfigSetting_H_BP = *(int*)(((long)ConfigSetting) + 36);
+                                ConfigSetting_H_BP = (int)ConfigSetting->H_BP;
                                 node1.InnerText = ConfigSetting_H_BP.ToString();
                                 document.Save(Module1.Get_settingsFile()+"\\ConfigFrame.xml");
                             }
                             if (node1.LocalName.ToString().Equals("V_FP"))
                             {
                                 int ConfigSetting_V_FP;
-                                ConfigSetting_V_FP = *(int*)(((long)ConfigSetting) + 40);
+                                ConfigSetting_V_FP = (int)ConfigSetting->V_FP;
                                 node1.InnerText = ConfigSetting_V_FP.ToString();
                                 document.Save(Module1.Get_settingsFile()+"\\ConfigFrame.xml");
                             }
                             if (node1.LocalName.ToString().Equals("V_PW"))
                             {
                                 int ConfigSetting_V_PW;
-                                ConfigSetting_V_PW = *(int*)(((long)ConfigSetting) + 44);
+                                ConfigSetting_V_PW = (int)ConfigSetting->V_PW;
                                 node1.InnerText = ConfigSetting_V_PW.ToString();
                                 document.Save(Module1.Get_settingsFile()+"\\ConfigFrame.xml");
                             }
@@ -992,7 +975,7 @@ public class LectureXML
                             if (node1.LocalName.ToString().Equals("V_BP"))
                             {
                                 int ConfigSetting_V_BP;
-                                ConfigSetting_V_BP = *(int*)(((long)ConfigSetting) + 48);
+                                ConfigSetting_V_BP = (int)ConfigSetting->V_BP;
                                 node1.InnerText = ConfigSetting_V_BP.ToString();
                                 document.Save(Module1.Get_settingsFile()+"\\ConfigFrame.xml");
                             }
@@ -1000,24 +983,23 @@ public class LectureXML
                             if (node1.LocalName.ToString().Equals("USER0"))
                             {
                                 int ConfigSetting_USER0;
-                                ConfigSetting_USER0 = *(int*)(((long)ConfigSetting) + 52);
+                                ConfigSetting_USER0 = (int)ConfigSetting->USER0;
                                 node1.InnerText = ConfigSetting_USER0.ToString();
                                 document.Save(Module1.Get_settingsFile()+"\\ConfigFrame.xml");
                             }
                             if (node1.LocalName.ToString().Equals("USER1"))
                             {
                                 int ConfigSetting_USER1;
-                                ConfigSetting_USER1 = *(int*)(((long)ConfigSetting) + 56);
+                                ConfigSetting_USER1 = (int)ConfigSetting->USER1;
                                 node1.InnerText = ConfigSetting_USER1.ToString();
                                 document.Save(Module1.Get_settingsFile()+"\\ConfigFrame.xml");
                             }
                             if (node1.LocalName.ToString().Equals("ConvertFile"))
                             {
                                 byte ConfigSetting_ConvertFile;
-                                // Offset 4 is shared with RST_SYS, as in the first overload.
-                                ConfigSetting_ConvertFile = *(byte*)(((long)ConfigSetting) + 4);
-                                byte bool_ConfigSetting_ConvertFile = ConfigSetting_ConvertFile;
-                                node1.InnerText = bool_ConfigSetting_ConvertFile.ToString();
+                                // ConvertFile takes RST_SYS, as in the first overload.
+                                ConfigSetting_ConvertFile = ConfigSetting->RST_SYS;
+                                node1.InnerText = ConfigSetting_ConvertFile.ToString();
                                 document.Save(Module1.Get_settingsFile()+"\\ConfigFrame.xml");
                             }
                         }

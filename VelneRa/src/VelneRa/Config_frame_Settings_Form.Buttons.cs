@@ -22,7 +22,7 @@ namespace VelneRa
 			ConfigSetting->CLK_M = (int)spinEditCLK_M.Value;
 			ConfigSetting->CLK_SRC = (int)spinEditCLK_SRC.Value;
 
-			ConfigSetting->H_BP = (uint)spinEdit7bp.Value;
+			ConfigSetting->H_BP = (uint)spinEditH_BP.Value;
 			ConfigSetting->H_FP = (uint)spinEditH_FP.Value;
 			ConfigSetting->H_PW = (uint)spinEditH_PW.Value;
 			ConfigSetting->HEIGHT = (int)spinEditHeight.Value;

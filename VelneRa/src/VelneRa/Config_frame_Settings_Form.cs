@@ -40,10 +40,7 @@ namespace VelneRa
         private DevExpress.XtraEditors.LabelControl labelControl9;
         private DevExpress.XtraEditors.SpinEdit spinEditV_FP;
         private DevExpress.XtraEditors.LabelControl labelControl10;
-        /// <summary>
-        /// Holds H_BP; the label beside it reads "H_BP".
-        /// </summary>
-        public DevExpress.XtraEditors.SpinEdit spinEdit7bp;
+        public DevExpress.XtraEditors.SpinEdit spinEditH_BP;
         private DevExpress.XtraEditors.LabelControl labelControl5;
         private DevExpress.XtraEditors.SpinEdit spinEditH_PW;
         private DevExpress.XtraEditors.LabelControl labelControl6;
@@ -119,27 +116,27 @@ namespace VelneRa
 					conffile = Convertion.StringToChar(FileName);
 					ConfigSetting = LectureXML.Get_ConfigFrame(FileName);
 
-					spinEditSYNC_FRAME_CYCLES.Value = (decimal)ConfigSetting->SYNC_FRAME_CYCLES;
-					spinEditCLK_D.Value = (decimal)ConfigSetting->CLK_D;
-					spinEditCLK_M.Value = (decimal)ConfigSetting->CLK_M;
-					spinEditCLK_SRC.Value = (decimal)ConfigSetting->CLK_SRC;
+					spinEditSYNC_FRAME_CYCLES.Value = ConfigSetting->SYNC_FRAME_CYCLES;
+					spinEditCLK_D.Value = ConfigSetting->CLK_D;
+					spinEditCLK_M.Value = ConfigSetting->CLK_M;
+					spinEditCLK_SRC.Value = ConfigSetting->CLK_SRC;
 
-					spinEdit7bp.Value = (decimal)ConfigSetting->H_BP;
-					spinEditH_FP.Value = (decimal)ConfigSetting->H_FP;
-					spinEditH_PW.Value = (decimal)ConfigSetting->H_PW;
-					spinEditHeight.Value = (decimal)ConfigSetting->HEIGHT;
+					spinEditH_BP.Value = ConfigSetting->H_BP;
+					spinEditH_FP.Value = ConfigSetting->H_FP;
+					spinEditH_PW.Value = ConfigSetting->H_PW;
+					spinEditHeight.Value = ConfigSetting->HEIGHT;
 					checkEdit_RST_SALSA.Checked = (ConfigSetting->RST_SALSA != 0);
 					checkEdit_RST_STAT.Checked  = (ConfigSetting->RST_STAT != 0);
 					checkEdit_RST_SYS.Checked   = (ConfigSetting->RST_SYS != 0);
 
 
-					spinEditUSER0.Value = (decimal)ConfigSetting->USER0;
-					spinEditUSER1.Value = (decimal)ConfigSetting->USER1;
+					spinEditUSER0.Value = ConfigSetting->USER0;
+					spinEditUSER1.Value = ConfigSetting->USER1;
 
-					spinEditV_BP.Value = (decimal)ConfigSetting->V_BP;
-					spinEditV_FP.Value = (decimal)ConfigSetting->V_FP;
-					spinEditV_PW.Value = (decimal)ConfigSetting->V_PW;
-					spinEditWidth.Value = (decimal)ConfigSetting->WIDTH;
+					spinEditV_BP.Value = ConfigSetting->V_BP;
+					spinEditV_FP.Value = ConfigSetting->V_FP;
+					spinEditV_PW.Value = ConfigSetting->V_PW;
+					spinEditWidth.Value = ConfigSetting->WIDTH;
 				}
 				Cursor.Current = Cursors.Default;
 			}
@@ -209,7 +206,7 @@ namespace VelneRa
 			this.labelControl9 = new DevExpress.XtraEditors.LabelControl();
 			this.spinEditV_FP = new DevExpress.XtraEditors.SpinEdit();
 			this.labelControl10 = new DevExpress.XtraEditors.LabelControl();
-			this.spinEdit7bp = new DevExpress.XtraEditors.SpinEdit();
+			this.spinEditH_BP = new DevExpress.XtraEditors.SpinEdit();
 			this.labelControl5 = new DevExpress.XtraEditors.LabelControl();
 			this.spinEditH_PW = new DevExpress.XtraEditors.SpinEdit();
 			this.labelControl6 = new DevExpress.XtraEditors.LabelControl();
@@ -246,7 +243,7 @@ namespace VelneRa
 			((System.ComponentModel.ISupportInitialize)(this.spinEditV_BP.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.spinEditV_PW.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.spinEditV_FP.Properties)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.spinEdit7bp.Properties)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.spinEditH_BP.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.spinEditH_PW.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.spinEditH_FP.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.spinEditCLK_D.Properties)).BeginInit();
@@ -364,7 +361,7 @@ namespace VelneRa
 			this.groupControl4.Controls.Add(this.labelControl9);
 			this.groupControl4.Controls.Add(this.spinEditV_FP);
 			this.groupControl4.Controls.Add(this.labelControl10);
-			this.groupControl4.Controls.Add(this.spinEdit7bp);
+			this.groupControl4.Controls.Add(this.spinEditH_BP);
 			this.groupControl4.Controls.Add(this.labelControl5);
 			this.groupControl4.Controls.Add(this.spinEditH_PW);
 			this.groupControl4.Controls.Add(this.labelControl6);
@@ -543,27 +540,27 @@ namespace VelneRa
 			this.labelControl10.TabIndex = 22;
 			this.labelControl10.Text = "V_FP";
 			// 
-			// spinEdit7bp
+			// spinEditH_BP
 			// 
-			this.spinEdit7bp.EditValue = new decimal(new int[] {
+			this.spinEditH_BP.EditValue = new decimal(new int[] {
 																   0,
 																   0,
 																   0,
 																   0});
-			this.spinEdit7bp.Location = new System.Drawing.Point(417, 83);
-			this.spinEdit7bp.Name = "spinEdit7bp";
+			this.spinEditH_BP.Location = new System.Drawing.Point(417, 83);
+			this.spinEditH_BP.Name = "spinEditH_BP";
 			// 
-			// spinEdit7bp.Properties
+			// spinEditH_BP.Properties
 			// 
-			this.spinEdit7bp.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
+			this.spinEditH_BP.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
 																												new DevExpress.XtraEditors.Controls.EditorButton()});
-			this.spinEdit7bp.Properties.MaxValue = new decimal(new int[] {
+			this.spinEditH_BP.Properties.MaxValue = new decimal(new int[] {
 																			 -1,
 																			 0,
 																			 0,
 																			 0});
-			this.spinEdit7bp.Size = new System.Drawing.Size(70, 20);
-			this.spinEdit7bp.TabIndex = 21;
+			this.spinEditH_BP.Size = new System.Drawing.Size(70, 20);
+			this.spinEditH_BP.TabIndex = 21;
 			// 
 			// labelControl5
 			// 
@@ -878,7 +875,7 @@ namespace VelneRa
 			((System.ComponentModel.ISupportInitialize)(this.spinEditV_BP.Properties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.spinEditV_PW.Properties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.spinEditV_FP.Properties)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.spinEdit7bp.Properties)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.spinEditH_BP.Properties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.spinEditH_PW.Properties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.spinEditH_FP.Properties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.spinEditCLK_D.Properties)).EndInit();
@@ -910,54 +907,54 @@ namespace VelneRa
 
 				// This is the same field-to-editor mapping as in Import and in the else branch
 				// below. Keep all three copies in step when a field is added or renamed.
-				spinEditSYNC_FRAME_CYCLES.Value = (decimal)ConfigSetting->SYNC_FRAME_CYCLES;
-				spinEditCLK_D.Value = (decimal)ConfigSetting->CLK_D;
-				spinEditCLK_M.Value = (decimal)ConfigSetting->CLK_M;
-				spinEditCLK_SRC.Value = (decimal)ConfigSetting->CLK_SRC;
+				spinEditSYNC_FRAME_CYCLES.Value = ConfigSetting->SYNC_FRAME_CYCLES;
+				spinEditCLK_D.Value = ConfigSetting->CLK_D;
+				spinEditCLK_M.Value = ConfigSetting->CLK_M;
+				spinEditCLK_SRC.Value = ConfigSetting->CLK_SRC;
 
-				spinEdit7bp.Value = (decimal)ConfigSetting->H_BP;
-				spinEditH_FP.Value = (decimal)ConfigSetting->H_FP;
-				spinEditH_PW.Value = (decimal)ConfigSetting->H_PW;
-				spinEditHeight.Value = (decimal)ConfigSetting->HEIGHT;
+				spinEditH_BP.Value = ConfigSetting->H_BP;
+				spinEditH_FP.Value = ConfigSetting->H_FP;
+				spinEditH_PW.Value = ConfigSetting->H_PW;
+				spinEditHeight.Value = ConfigSetting->HEIGHT;
 				checkEdit_RST_SALSA.Checked = (ConfigSetting->RST_SALSA != 0);
 				checkEdit_RST_STAT.Checked  = (ConfigSetting->RST_STAT != 0);
 				checkEdit_RST_SYS.Checked   = (ConfigSetting->RST_SYS != 0);
 
 
-				spinEditUSER0.Value = (decimal)ConfigSetting->USER0;
-				spinEditUSER1.Value = (decimal)ConfigSetting->USER1;
+				spinEditUSER0.Value = ConfigSetting->USER0;
+				spinEditUSER1.Value = ConfigSetting->USER1;
 
-				spinEditV_BP.Value = (decimal)ConfigSetting->V_BP;
-				spinEditV_FP.Value = (decimal)ConfigSetting->V_FP;
-				spinEditV_PW.Value = (decimal)ConfigSetting->V_PW;
-				spinEditWidth.Value = (decimal)ConfigSetting->WIDTH;
+				spinEditV_BP.Value = ConfigSetting->V_BP;
+				spinEditV_FP.Value = ConfigSetting->V_FP;
+				spinEditV_PW.Value = ConfigSetting->V_PW;
+				spinEditWidth.Value = ConfigSetting->WIDTH;
 			}
 			else
 			{
 			
 				ConfigSetting = LectureXML.Get_ConfigFrame();
 							
-				spinEditSYNC_FRAME_CYCLES.Value = (decimal)ConfigSetting->SYNC_FRAME_CYCLES;
-				spinEditCLK_D.Value = (decimal)ConfigSetting->CLK_D;
-				spinEditCLK_M.Value = (decimal)ConfigSetting->CLK_M;
-				spinEditCLK_SRC.Value = (decimal)ConfigSetting->CLK_SRC;
+				spinEditSYNC_FRAME_CYCLES.Value = ConfigSetting->SYNC_FRAME_CYCLES;
+				spinEditCLK_D.Value = ConfigSetting->CLK_D;
+				spinEditCLK_M.Value = ConfigSetting->CLK_M;
+				spinEditCLK_SRC.Value = ConfigSetting->CLK_SRC;
 				
-				spinEdit7bp.Value = (decimal)ConfigSetting->H_BP;
-				spinEditH_FP.Value = (decimal)ConfigSetting->H_FP;
-				spinEditH_PW.Value = (decimal)ConfigSetting->H_PW;
-				spinEditHeight.Value = (decimal)ConfigSetting->HEIGHT;
+				spinEditH_BP.Value = ConfigSetting->H_BP;
+				spinEditH_FP.Value = ConfigSetting->H_FP;
+				spinEditH_PW.Value = ConfigSetting->H_PW;
+				spinEditHeight.Value = ConfigSetting->HEIGHT;
 				checkEdit_RST_SALSA.Checked = (ConfigSetting->RST_SALSA != 0);
 				checkEdit_RST_STAT.Checked  = (ConfigSetting->RST_STAT != 0);
 				checkEdit_RST_SYS.Checked   = (ConfigSetting->RST_SYS != 0);
 				
 				
-				spinEditUSER0.Value = (decimal)ConfigSetting->USER0;
-				spinEditUSER1.Value = (decimal)ConfigSetting->USER1;
+				spinEditUSER0.Value = ConfigSetting->USER0;
+				spinEditUSER1.Value = ConfigSetting->USER1;
 				
-				spinEditV_BP.Value = (decimal)ConfigSetting->V_BP;
-				spinEditV_FP.Value = (decimal)ConfigSetting->V_FP;
-				spinEditV_PW.Value = (decimal)ConfigSetting->V_PW;
-				spinEditWidth.Value = (decimal)ConfigSetting->WIDTH;
+				spinEditV_BP.Value = ConfigSetting->V_BP;
+				spinEditV_FP.Value = ConfigSetting->V_FP;
+				spinEditV_PW.Value = ConfigSetting->V_PW;
+				spinEditWidth.Value = ConfigSetting->WIDTH;
 			}
 		}
 		private void spinEditCLK_M_EditValueChanged(object sender, EventArgs e)

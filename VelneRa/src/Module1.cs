@@ -68,10 +68,7 @@ public struct _CF_PcapDump_SETTINGS
     public int Length;
 }
 
-/// <summary>
-/// The Config frame values at the offsets that LectureXML.Set_ConfigFrame reads: an int at 0,
-/// bytes at 4, 5 and 6, ints from 8 to 56.
-/// </summary>
+/// <summary>The Config frame values that LectureXML reads from and writes to ConfigFrame.xml.</summary>
 public struct _CF_Config_fram_SETTINGS
 {
     public int SYNC_FRAME_CYCLES;
@@ -117,7 +114,7 @@ namespace IXVIVAN_Ethernet_Video
     public static unsafe class Module1
     {
         /// <summary>Closes the capture dump, which flushes it to its file.</summary>
-        public static void aup(PcapFileDumper* _Dumper)
+        public static void closePcapDump(PcapFileDumper* _Dumper)
         {
             if (_Dumper != null)
                 global::Module1.pcap_dump_close(_Dumper);

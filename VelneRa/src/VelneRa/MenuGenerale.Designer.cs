@@ -157,7 +157,7 @@ namespace VelneRa
             timer1 = new Timer(components) { Interval = 500 };
             openFileDialog1 = new OpenFileDialog();
             saveFileDialog1 = new SaveFileDialog();
-            openFileDialogHUVS = new SaveFileDialog();
+            saveFileDialogHUVS = new SaveFileDialog();
             bindingSourceDevice = new BindingSource(components);
             bindingSourceInjDevice = new BindingSource(components);
             bindingSourceSourceInj = new BindingSource(components);

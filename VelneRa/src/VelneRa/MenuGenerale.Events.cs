@@ -42,7 +42,7 @@ namespace VelneRa
         unsafe
         {
           // Close INject Log
-          if (DumpF != null) { Module1.pcap_dump_close(DumpF); };
+          if (DumpF != null) { Module1.pcap_dump_close(DumpF); }
           // Stops the stream before the flag is cleared and the object is disposed; the
           // half-second sleep gives the worker time to see the stop before Dispose runs.
           if (_ICAM2!=null) _ICAM2.stopICAM2();
@@ -117,10 +117,9 @@ namespace VelneRa
     //Otherwise, it returns the value passed in for it's replacement.
     private string Isnull(string v, string value)
     {
-      string rt = value;
       if (string.IsNullOrEmpty(v))
       {
-        return rt;
+        return value;
       }
       else
       {
@@ -358,8 +357,7 @@ namespace VelneRa
       if (this.ActiveMdiChild != null)
       {
         // Disposing the active MDI child closes that window.
-        IDisposable s = this.ActiveMdiChild;
-        if (s != null) { s.Dispose(); }
+        this.ActiveMdiChild.Dispose();
       }
     }
 
@@ -562,8 +560,8 @@ namespace VelneRa
     private void toolTipController2_GetActiveObjectInfo(object sender, ToolTipControllerGetActiveObjectInfoEventArgs e)
     {
 
-      ToolTipControlInfo info = null; ;
-      string msg = null; ;
+      ToolTipControlInfo info = null;
+      string msg = null;
 
       // Get the view at the tooltip's current position.
       if (e.SelectedControl == treeListSourceVideo && treeListSourceVideo.AllNodesCount > 0)
@@ -574,7 +572,7 @@ namespace VelneRa
       }
       else
       {
-        info = null; ;
+        info = null;
         Object o = e.SelectedControl;
         msg = "\nRight click to add files.\n";
         // Specify the information displayed within a tooltip
@@ -837,71 +835,49 @@ namespace VelneRa
         // a renamed or new form class would be skipped without any error.
         if (aForm.GetType().ToString() == "MJPEG.Forms.FormMainCF")
         {
-          DevExpress.XtraEditors.XtraForm f0;
-          f0 = (DevExpress.XtraEditors.XtraForm)aForm;
-          f0.LookAndFeel.SetSkinStyle(e.Item.Caption);
+          ((DevExpress.XtraEditors.XtraForm)aForm).LookAndFeel.SetSkinStyle(e.Item.Caption);
 
         }
         if (aForm.GetType().ToString() == "MJPEG.Forms.FormCameraSettings")
         {
-          DevExpress.XtraEditors.XtraForm f1;
-          f1 = (DevExpress.XtraEditors.XtraForm)aForm;
-          f1.LookAndFeel.SetSkinStyle(e.Item.Caption); 
+          ((DevExpress.XtraEditors.XtraForm)aForm).LookAndFeel.SetSkinStyle(e.Item.Caption);
 
         }
         if (aForm.GetType().ToString() == "MJPEG.Forms.FormCameraUpdate")
         {
-          DevExpress.XtraEditors.XtraForm f2;
-          f2 = (DevExpress.XtraEditors.XtraForm)aForm;
-          f2.LookAndFeel.SetSkinStyle(e.Item.Caption); 
+          ((DevExpress.XtraEditors.XtraForm)aForm).LookAndFeel.SetSkinStyle(e.Item.Caption);
         }
         if (aForm.GetType().ToString() == "MJPEG.Forms.FormCheckSettings")
         {
-          DevExpress.XtraEditors.XtraForm f3;
-          f3 = (DevExpress.XtraEditors.XtraForm)aForm;
-          f3.LookAndFeel.SetSkinStyle(e.Item.Caption); 
+          ((DevExpress.XtraEditors.XtraForm)aForm).LookAndFeel.SetSkinStyle(e.Item.Caption);
         }
         if (aForm.GetType().ToString() == "MJPEG.Forms.FormIP")
         {
-          DevExpress.XtraEditors.XtraForm f4;
-          f4 = (DevExpress.XtraEditors.XtraForm)aForm;
-          f4.LookAndFeel.SetSkinStyle(e.Item.Caption); 
+          ((DevExpress.XtraEditors.XtraForm)aForm).LookAndFeel.SetSkinStyle(e.Item.Caption);
         }
         if (aForm.GetType().ToString() == "MJPEG.Forms.FormLiveStrem")
         {
-          DevExpress.XtraEditors.XtraForm f5;
-          f5 = (DevExpress.XtraEditors.XtraForm)aForm;
-          f5.LookAndFeel.SetSkinStyle(e.Item.Caption);
+          ((DevExpress.XtraEditors.XtraForm)aForm).LookAndFeel.SetSkinStyle(e.Item.Caption);
         }
         if (aForm.GetType().ToString() == "MJPEG.Forms.FormMacList")
         {
-          DevExpress.XtraEditors.XtraForm f6;
-          f6 = (DevExpress.XtraEditors.XtraForm)aForm;
-          f6.LookAndFeel.SetSkinStyle(e.Item.Caption);
+          ((DevExpress.XtraEditors.XtraForm)aForm).LookAndFeel.SetSkinStyle(e.Item.Caption);
         }
         if (aForm.GetType().ToString() == "MJPEG.Forms.FormNodes")
         {
-          DevExpress.XtraEditors.XtraForm f7;
-          f7 = (DevExpress.XtraEditors.XtraForm)aForm;
-          f7.LookAndFeel.SetSkinStyle(e.Item.Caption);
+          ((DevExpress.XtraEditors.XtraForm)aForm).LookAndFeel.SetSkinStyle(e.Item.Caption);
         }
         if (aForm.GetType().ToString() == "MJPEG.Forms.FormPing")
         {
-          DevExpress.XtraEditors.XtraForm f8;
-          f8 = (DevExpress.XtraEditors.XtraForm)aForm;
-          f8.LookAndFeel.SetSkinStyle(e.Item.Caption);
+          ((DevExpress.XtraEditors.XtraForm)aForm).LookAndFeel.SetSkinStyle(e.Item.Caption);
         }
         if (aForm.GetType().ToString() == "MJPEG.Forms.FormSaveImages")
         {
-          DevExpress.XtraEditors.XtraForm f9;
-          f9 = (DevExpress.XtraEditors.XtraForm)aForm;
-          f9.LookAndFeel.SetSkinStyle(e.Item.Caption);
+          ((DevExpress.XtraEditors.XtraForm)aForm).LookAndFeel.SetSkinStyle(e.Item.Caption);
         }
         if (aForm.GetType().ToString() == "MJPEG.Forms.FormSendPcap")
         {
-          DevExpress.XtraEditors.XtraForm f10;
-          f10 = (DevExpress.XtraEditors.XtraForm)aForm;
-          f10.LookAndFeel.SetSkinStyle(e.Item.Caption);
+          ((DevExpress.XtraEditors.XtraForm)aForm).LookAndFeel.SetSkinStyle(e.Item.Caption);
         }
       }
 

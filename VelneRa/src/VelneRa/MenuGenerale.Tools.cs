@@ -282,8 +282,8 @@ namespace VelneRa
             {
                 if (treeList6.AllNodesCount > 0)
                 {
-                    e.Value = ((object)treeList6.FocusedNode.GetValue("RPC")).ToString();
-                    barEditItem10.Tag = ((object)treeList6.FocusedNode.GetValue("RPCValue")).ToString();
+                    e.Value = treeList6.FocusedNode.GetValue("RPC").ToString();
+                    barEditItem10.Tag = treeList6.FocusedNode.GetValue("RPCValue").ToString();
                 }
                 else
                 {
@@ -528,7 +528,7 @@ namespace VelneRa
         private void biStyle_EditValueChanged(object sender, EventArgs e)
         {
             ribbonControl1.RibbonStyle = (DevExpress.XtraBars.Ribbon.RibbonControlStyle)biStyle.EditValue;
-            LectureXML.Set_StyleName(((object)biStyle.EditValue).ToString());
+            LectureXML.Set_StyleName(biStyle.EditValue.ToString());
             if ((ribbonControl1.RibbonStyle == DevExpress.XtraBars.Ribbon.RibbonControlStyle.MacOffice) ||
                 (ribbonControl1.RibbonStyle == DevExpress.XtraBars.Ribbon.RibbonControlStyle.Office2010))
                 {
@@ -660,7 +660,7 @@ namespace VelneRa
 
                                 barEditItemRecordPcap.Enabled = true;
 
-                                string NameNetWork = ((object)treeListSourceVideo.FocusedNode.GetValue("Description")).ToString();
+                                string NameNetWork = treeListSourceVideo.FocusedNode.GetValue("Description").ToString();
 
 
                                 FormMainCF.StartAnalyse(TypeSourceVideo != true,

@@ -11,10 +11,7 @@ using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraTreeList.Nodes;
 using System.Management;
-using System.Windows.Forms;
-using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
-using DevExpress.XtraBars.Ribbon;
 using DevExpress.LookAndFeel;
 using System.Threading;
 using IXVIVAN_Ethernet_Video;
@@ -107,7 +104,7 @@ namespace VelneRa
 
                         F.Text = barEditItemSourceVideo.EditValue.ToString();
                         timer1.Start();
-                        F.FileName2 = barEditItemSourceVideo.EditValue.ToString(); ;
+                        F.FileName2 = barEditItemSourceVideo.EditValue.ToString();
                         F.StartOfImage = (bool)barEditItemStartImage.EditValue;
                     }
                 }
@@ -128,19 +125,8 @@ namespace VelneRa
                             // so this call always passes false for it.
                             barEditItemRecordPcap.EditValue = false;
 
-                            // TypeV 0 converts to false and 1 to true, so the first StartAnalyse
-                            // argument is the negation of TypeSourceVideo.
-                            UInt16 TypeV;
-                            if (TypeSourceVideo == false)
-                            {
-                                TypeV = 1;
-                            }
-                            else
-                            {
-                                TypeV = 0;
-                            }
-
-                            F.StartAnalyse(Convert.ToBoolean(TypeV), Convert.ToBoolean(barEditItemChechVideo.EditValue), Convert.ToBoolean(barEditItemRecordMJ.EditValue), Convert.ToBoolean(barEditItemRecordPcap.EditValue), Convert.ToBoolean(barEditItemDisplayVideo.EditValue), Convert.ToBoolean(barEditItemStartImage.EditValue), Convert.ToBoolean(barEditItemKeepLast.EditValue), barEditItemSourceVideo.EditValue.ToString(), barEditItemFormatVideo.EditValue.ToString(), Convert.ToUInt16(Port_barEditItem.EditValue), Convert.ToString(EthrType_barEditItem.EditValue));
+                            // The first StartAnalyse argument is the negation of TypeSourceVideo.
+                            F.StartAnalyse(!TypeSourceVideo, Convert.ToBoolean(barEditItemChechVideo.EditValue), Convert.ToBoolean(barEditItemRecordMJ.EditValue), Convert.ToBoolean(barEditItemRecordPcap.EditValue), Convert.ToBoolean(barEditItemDisplayVideo.EditValue), Convert.ToBoolean(barEditItemStartImage.EditValue), Convert.ToBoolean(barEditItemKeepLast.EditValue), barEditItemSourceVideo.EditValue.ToString(), barEditItemFormatVideo.EditValue.ToString(), Convert.ToUInt16(Port_barEditItem.EditValue), Convert.ToString(EthrType_barEditItem.EditValue));
                         }
                         else
                         {
@@ -155,17 +141,7 @@ namespace VelneRa
                                 // The interface is passed by its "Description" column, while the
                                 // source editor displays the "Name" column.
                                 nv = treeListSourceVideo.FocusedNode.GetValue("Description").ToString();
-                                UInt16 TypeV;
-                                if (TypeSourceVideo == false)
-                                {
-                                    TypeV = 1;
-                                }
-                                else
-                                {
-                                    TypeV = 0;
-                                }
-
-                                F.StartAnalyse(Convert.ToBoolean(TypeV), Convert.ToBoolean(barEditItemChechVideo.EditValue), Convert.ToBoolean(barEditItemRecordMJ.EditValue), Convert.ToBoolean(barEditItemRecordPcap.EditValue), Convert.ToBoolean(barEditItemDisplayVideo.EditValue), Convert.ToBoolean(barEditItemStartImage.EditValue), Convert.ToBoolean(barEditItemKeepLast.EditValue), nv, barEditItemFormatVideo.EditValue.ToString(), Convert.ToUInt16(Port_barEditItem.EditValue), Convert.ToString(EthrType_barEditItem.EditValue));
+                                F.StartAnalyse(!TypeSourceVideo, Convert.ToBoolean(barEditItemChechVideo.EditValue), Convert.ToBoolean(barEditItemRecordMJ.EditValue), Convert.ToBoolean(barEditItemRecordPcap.EditValue), Convert.ToBoolean(barEditItemDisplayVideo.EditValue), Convert.ToBoolean(barEditItemStartImage.EditValue), Convert.ToBoolean(barEditItemKeepLast.EditValue), nv, barEditItemFormatVideo.EditValue.ToString(), Convert.ToUInt16(Port_barEditItem.EditValue), Convert.ToString(EthrType_barEditItem.EditValue));
                             }
                         }
                     }
@@ -203,8 +179,7 @@ namespace VelneRa
             {
                 // Failures here are only logged and never shown to the user. For a Win32Exception,
                 // the base exception's message is logged.
-                System.Exception ThEx = ex.GetBaseException();
-                LogMessage.Log(ThEx.Message.ToString());
+                LogMessage.Log(ex.GetBaseException().Message.ToString());
 
             }
             catch (Exception ex)
@@ -302,22 +277,20 @@ namespace VelneRa
         {
 
             //update button start
-            bool b = true;
-            if (HeadUnitStat == b)
+            if (HeadUnitStat)
             {
                 this.HeadUnitStat = false;
                 this.HeadUnitLive = false;
-                BarItem barItem0 = HeadUnitView_barButtonItem;
-                barItem0.LargeImageIndex = 88;
+                HeadUnitView_barButtonItem.LargeImageIndex = 88;
 
                 Cursor.Current = Cursors.WaitCursor;
 
-                // aup runs on DumpF only when pcap recording is checked, the source is live and
+                // DumpF is closed only when pcap recording is checked, the source is live and
                 // DumpSettings is not empty.
-                if ((bool)barEditItemRecordPcap.EditValue == b && TypeSourceVideo == false
+                if ((bool)barEditItemRecordPcap.EditValue && TypeSourceVideo == false
                     && (DumpSettings->Length != 0))
                 {
-                    IXVIVAN_Ethernet_Video.Module1.aup(this.DumpF);
+                    IXVIVAN_Ethernet_Video.Module1.closePcapDump(this.DumpF);
                 }
 
                 // The 200 ms sleep blocks the UI thread while the wait cursor shows.
@@ -329,13 +302,11 @@ namespace VelneRa
         private void HUVS_play_Closed()
         {
             //update button start
-            bool b = true;
-            if (HeadUnitStat == b)
+            if (HeadUnitStat)
             {
                 this.HeadUnitStat = false;
                 this.HeadUnitPlay = false;
-                BarItem barItem0 = HeadUnitView_barButtonItem;
-                barItem0.LargeImageIndex = 88;
+                HeadUnitView_barButtonItem.LargeImageIndex = 88;
 
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -365,8 +336,7 @@ namespace VelneRa
             else
                 ind = 60;
 
-            BarItem barItem0 = barButtonItemStVideo;
-            barItem0.LargeImageIndex = ind;
+            barButtonItemStVideo.LargeImageIndex = ind;
         }
 
         
@@ -375,14 +345,7 @@ namespace VelneRa
         /// </summary>
         public virtual void UpdateWindowSatate([MarshalAs(UnmanagedType.U1)] bool Action)
         {
-            bool ind;
-
-            if (Action == true)
-                ind = true;
-            else
-                ind = false;
-
-            Ribbon.Minimized = ind;
+            Ribbon.Minimized = Action;
         }
 
         /// <summary>

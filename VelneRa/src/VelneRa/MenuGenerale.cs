@@ -462,11 +462,7 @@ namespace VelneRa {
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.OpenFileDialog openFileDialog1;
         private System.Windows.Forms.SaveFileDialog saveFileDialog1;
-        /// <summary>
-        /// Declared as a SaveFileDialog even though its name says open. Its behaviour follows the
-        /// SaveFileDialog type, not the name.
-        /// </summary>
-        private System.Windows.Forms.SaveFileDialog openFileDialogHUVS;
+        private System.Windows.Forms.SaveFileDialog saveFileDialogHUVS;
         private DevExpress.XtraBars.RibbonGalleryBarItem rgbiSkins;
         private DevExpress.Utils.ImageCollection imageCollection2;
         private DevExpress.XtraEditors.Repository.RepositoryItemPictureEdit repositoryItemPictureEdit1;

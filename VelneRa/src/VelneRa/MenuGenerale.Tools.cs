@@ -591,7 +591,7 @@ namespace VelneRa
                     }
                    else
 					{
-                        Boolean type = false;
+                        Boolean found = false;
 						System.Windows.Forms.Form f = null;
 
 						System.Windows.Forms.Form[] C = this.MdiChildren;
@@ -601,10 +601,10 @@ namespace VelneRa
 
                             if (f.GetType().ToString() == "MJPEG.Forms.FormMainCF")
                             {
-                                type = true;
+                                found = true;
                             }
                         }
-						if (type == false)
+						if (found == false)
 						{
 							FormMainCF = new MJPEG.Forms.FormMainCF();
 							FormMainCF.MdiParent = this;

@@ -83,16 +83,16 @@ namespace VelneRa
                 {
                     // Children are matched by full type name string, so renaming or moving
                     // FormMainCF silently breaks this check.
-                    bool v = false;
+                    bool found = false;
                     for (int i = 0; i < this.MdiChildren.Length; i++)
                     {
                         fc = MdiChildren[i];
                         if (fc.GetType().ToString() == "MJPEG.Forms.FormMainCF")
                         {
-                            v = true;
+                            found = true;
                         }
                     }
-                    if (v == false)
+                    if (found == false)
                     {
                         F = new MJPEG.Forms.FormMainCF();
                         F.MdiParent = this;
@@ -117,7 +117,7 @@ namespace VelneRa
 
                     if (barButtonItemStVideo.Caption == "Start")
                     {
-                        string nv;
+                        string NameNetWork;
 
                         if (TypeSourceVideo == true)
                         {
@@ -140,8 +140,8 @@ namespace VelneRa
                                 barEditItemRecordPcap.Enabled = true;
                                 // The interface is passed by its "Description" column, while the
                                 // source editor displays the "Name" column.
-                                nv = treeListSourceVideo.FocusedNode.GetValue("Description").ToString();
-                                F.StartAnalyse(!TypeSourceVideo, Convert.ToBoolean(barEditItemChechVideo.EditValue), Convert.ToBoolean(barEditItemRecordMJ.EditValue), Convert.ToBoolean(barEditItemRecordPcap.EditValue), Convert.ToBoolean(barEditItemDisplayVideo.EditValue), Convert.ToBoolean(barEditItemStartImage.EditValue), Convert.ToBoolean(barEditItemKeepLast.EditValue), nv, barEditItemFormatVideo.EditValue.ToString(), Convert.ToUInt16(Port_barEditItem.EditValue), Convert.ToString(EthrType_barEditItem.EditValue));
+                                NameNetWork = treeListSourceVideo.FocusedNode.GetValue("Description").ToString();
+                                F.StartAnalyse(!TypeSourceVideo, Convert.ToBoolean(barEditItemChechVideo.EditValue), Convert.ToBoolean(barEditItemRecordMJ.EditValue), Convert.ToBoolean(barEditItemRecordPcap.EditValue), Convert.ToBoolean(barEditItemDisplayVideo.EditValue), Convert.ToBoolean(barEditItemStartImage.EditValue), Convert.ToBoolean(barEditItemKeepLast.EditValue), NameNetWork, barEditItemFormatVideo.EditValue.ToString(), Convert.ToUInt16(Port_barEditItem.EditValue), Convert.ToString(EthrType_barEditItem.EditValue));
                             }
                         }
                     }

@@ -119,7 +119,6 @@ public class LectureXML
             System.Collections.IEnumerator enumerator;
             System.Xml.XmlNode node1;
             System.Collections.IEnumerator enumerator2;
-            string str;
             System.Xml.XmlNode node2;
             System.Xml.XmlDocument document;
             string text = null;
@@ -161,9 +160,8 @@ public class LectureXML
                     }
                 }
             }
-            catch(System.Exception exception1)
+            catch(System.Exception)
             { 
-			System.Exception exception = exception1;
             return "Blue"; }
             return "Blue";
         }
@@ -175,7 +173,6 @@ public class LectureXML
             System.Collections.IEnumerator enumerator;
             System.Xml.XmlNode node1;
             System.Collections.IEnumerator enumerator2;
-            string str;
             System.Xml.XmlNode node2;
             System.Xml.XmlDocument document;
             string text = null;
@@ -210,9 +207,8 @@ public class LectureXML
                     }
                 }
             }
-            catch(System.Exception exception1)
+            catch(System.Exception)
             { 
-			System.Exception exception = exception1;
             return "Office2007"; }
             return "Office2007";
         }
@@ -259,9 +255,8 @@ public class LectureXML
                     }
                 }
             }
-            catch(System.Exception exception1)
+            catch(System.Exception exception)
             { 
-			System.Exception exception = exception1;
             LogMessage.Log(exception.Message.ToString());
             node2 = null;  }
             node2 = null;
@@ -306,9 +301,8 @@ public class LectureXML
                     }
                 }
             }
-            catch(System.Exception exception1)
+            catch(System.Exception exception)
             { 
-			System.Exception exception = exception1;
             LogMessage.Log(exception.Message.ToString());
             node2 = null; }
             node2 = null;
@@ -363,9 +357,8 @@ public class LectureXML
                      }
                  }
             }
-            catch(System.Exception exception1)
+            catch(System.Exception exception)
             { 
-			System.Exception exception = exception1;
             LogMessage.Log(exception.Message.ToString());
             node2 = null; }
             node2 = null;
@@ -420,9 +413,8 @@ public class LectureXML
                 }
 
             }
-            catch(System.Exception exception1)
+            catch(System.Exception exception)
             { 
-			System.Exception exception = exception1;
             LogMessage.Log(exception.Message.ToString());
             node2 = null; }
             node2 = null;
@@ -474,9 +466,8 @@ public class LectureXML
                 }
 
             }
-            catch(System.Exception exception1)
+            catch(System.Exception exception)
             { 
-			System.Exception exception = exception1;
             LogMessage.Log(exception.Message.ToString());
             node2 = null; }
             node2 = null;
@@ -527,9 +518,8 @@ public class LectureXML
                      }
                  }       
             }
-            catch(System.Exception exception1)
+            catch(System.Exception exception)
             { 
-			System.Exception exception = exception1;
             LogMessage.Log(exception.Message.ToString());
             node2 = null; }
             node2 = null;
@@ -582,9 +572,8 @@ public class LectureXML
                      }
                  }
             }
-            catch(System.Exception exception1)
+            catch(System.Exception exception)
             { 
-			System.Exception exception = exception1;
             LogMessage.Log(exception.Message.ToString());
             node2 = null; }
             node2 = null;
@@ -636,9 +625,8 @@ public class LectureXML
                     }
                 }
             }
-            catch(System.Exception exception1)
+            catch(System.Exception exception)
             { 
-			System.Exception exception = exception1;
             LogMessage.Log(exception.Message.ToString());
             node2 = null; }
             node2 = null;
@@ -662,7 +650,6 @@ public class LectureXML
             node2 = null;
             enumerator = null;
             node1 = null;
-            System.Exception exception1=null;
             try
             {
                 
@@ -828,8 +815,7 @@ public class LectureXML
             {
                 // The exception is logged and the method returns normally, so callers get no
                 // signal that the write failed.
-                exception1 = exception;
-                LogMessage.Log(exception1.Message.ToString());
+                LogMessage.Log(exception.Message.ToString());
                 node1 = null;                    
             }
             node1 = null;
@@ -852,7 +838,6 @@ public class LectureXML
             node2 = null;
             enumerator = null;
             node1 = null;
-            System.Exception exception1 = null;
             try
             {
                 document = new System.Xml.XmlDocument();
@@ -1008,8 +993,7 @@ public class LectureXML
             }
             catch (System.Exception exception)
             {
-                exception1 = exception;
-                LogMessage.Log(exception1.Message.ToString());
+                LogMessage.Log(exception.Message.ToString());
                 node1 = null;
             }
             node1 = null;
@@ -1025,7 +1009,6 @@ public class LectureXML
             System.Collections.IEnumerator enumerator;
             System.Xml.XmlNode node1;
             System.Collections.IEnumerator enumerator2;
-            string str;
             System.Xml.XmlNode node2;
             System.Xml.XmlDocument document;
             string text = null;
@@ -1062,9 +1045,8 @@ public class LectureXML
                     }
                 }
             }
-            catch(System.Exception exception1)
+            catch(System.Exception)
             { 
-			System.Exception exception = exception1;
             return "01:01:01:01:01:01"; 
 			}
             return "01:01:01:01:01:01";
@@ -1111,9 +1093,8 @@ public class LectureXML
                     }
                 }
             }
-            catch(System.Exception exception1)
+            catch(System.Exception exception)
             { 
-			System.Exception exception = exception1;
             LogMessage.Log(exception.Message.ToString());
             node2 = null; }
             node2 = null;
@@ -1128,7 +1109,6 @@ public class LectureXML
             System.Collections.IEnumerator enumerator;
             System.Xml.XmlNode node1;
             System.Collections.IEnumerator enumerator2;
-            string str;
             System.Xml.XmlNode node2;
             System.Xml.XmlDocument document;
             string text = null;
@@ -1164,9 +1144,8 @@ public class LectureXML
                     }
                 }
             }
-            catch(System.Exception exception1)
+            catch(System.Exception)
             { 
-			System.Exception exception = exception1;
             return "FF:FF:FF:FF:FF:FF"; }
             return "FF:FF:FF:FF:FF:FF";
         }
@@ -1212,9 +1191,8 @@ public class LectureXML
                     }
                 }
             }
-            catch(System.Exception exception1)
+            catch(System.Exception exception)
             { 
-			System.Exception exception = exception1;
             LogMessage.Log(exception.Message.ToString());
             node2 = null; }
             node2 = null;
@@ -1273,9 +1251,8 @@ public class LectureXML
                 }   
                 
             }
-            catch(System.Exception exception1)
+            catch(System.Exception exception)
             { 
-			System.Exception exception = exception1;
             LogMessage.Log(exception.Message.ToString());
             node2 = null; }
             node2 = null;

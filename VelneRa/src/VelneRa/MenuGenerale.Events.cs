@@ -62,8 +62,7 @@ namespace VelneRa
       }
       catch (Win32Exception ex)
       {
-        Exception exc = ex.GetBaseException();
-        LogMessage.Log(exc.Message.ToString());
+        LogMessage.Log(ex.GetBaseException().Message.ToString());
       }
       catch (Exception ex)
       {
@@ -451,8 +450,7 @@ namespace VelneRa
       }
       catch (Win32Exception err)
       {
-        Exception ex = err.GetBaseException();
-        LogMessage.Log(ex.Message.ToString());
+        LogMessage.Log(err.GetBaseException().Message.ToString());
       }
       catch (Exception ex)
       {
@@ -771,8 +769,7 @@ namespace VelneRa
 
       catch (Win32Exception err)
       {
-        Exception exc = err.GetBaseException();
-        LogMessage.Log(exc.Message.ToString());
+        LogMessage.Log(err.GetBaseException().Message.ToString());
       }
       catch (Exception ex)
       {

@@ -191,6 +191,10 @@ public class VelneRaTests
             Ui.Run(() => { width.Value = 800; Ui.Field<SimpleButton>(form, "simpleButtonApplay").PerformClick(); });
             Assert.Contains("<WIDTH>800</WIDTH>", File.ReadAllText(settings));
             Assert.Contains("<RST_SYS>1</RST_SYS>", File.ReadAllText(settings));
+            // a single digit typed over the 0 that the editor shows is taken
+            var clockSource = Ui.Field<SpinEdit>(form, "spinEditCLK_SRC");
+            Ui.Run(() => { Ui.Controls(clockSource).OfType<TextBox>().Single().Text = "4"; Ui.Field<SimpleButton>(form, "simpleButtonApplay").PerformClick(); });
+            Assert.Contains("<CLK_SRC>4</CLK_SRC>", File.ReadAllText(settings));
 
             Ui.Run(() => width.Value = 320);
             Ui.WithDialogs(() => Ui.Field<SimpleButton>(form, "simpleButtonExport").PerformClick(), Ui.FileName(exported));

@@ -99,6 +99,8 @@ namespace DevExpress.XtraEditors
         public RepositoryItemSpinEdit Properties { get; }
         public object EditValue { get => Value; set => Value = Convert.ToDecimal(value); }
         public event EventHandler EditValueChanged { add => ValueChanged += value; remove => ValueChanged -= value; }
+        /// <summary>Clears ChangingText once the text is written, as .NET does; Mono leaves it set when the text is the same.</summary>
+        public override string Text { get => base.Text; set { base.Text = value; ChangingText = false; } }
     }
 
     public class CheckEdit : CheckBox
@@ -226,7 +228,7 @@ namespace DevExpress.XtraEditors.Repository
         }
         public override Control CreateEditor(Func<object> getValue, Action<object> setValue)
         {
-            var spin = new NumericUpDown { Width = 80, Maximum = MaxValue, Value = Convert.ToDecimal(getValue() ?? 0) };
+            var spin = new SpinEdit { Width = 80, Maximum = MaxValue, Value = Convert.ToDecimal(getValue() ?? 0) };
             spin.ValueChanged += (s, e) => setValue(spin.Value);
             return spin;
         }
